@@ -1,0 +1,8 @@
+namespace Clients.Bellissimo.Interfaces
+{
+    public enum BellissimoCacheKeys
+    {
+        BellissimoOrganization,
+        BellissimoMenu
+    }
+}

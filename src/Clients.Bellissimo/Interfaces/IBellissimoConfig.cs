@@ -1,0 +1,8 @@
+namespace Clients.Bellissimo.Interfaces
+{
+    public interface IBellissimoConfig
+    {
+        string Address { get; }
+        string TerminalId { get; }
+    }
+}

@@ -1,0 +1,12 @@
+using Clients.Bellissimo.Models;
+using System;
+using System.Collections.Generic;
+
+namespace Clients.Bellissimo.Interfaces
+{
+    public interface IMenuItemsClient
+    {
+        List<ProductDto> GetMenuItems();
+        ProductDto GetProduct(Guid productId);
+    }
+}

@@ -1,0 +1,9 @@
+using Clients.Bellissimo.Models;
+
+namespace Clients.Bellissimo.Interfaces
+{
+    public interface IOrganizationClient
+    {
+        OrganizationDto GetOrganization();
+    }
+}

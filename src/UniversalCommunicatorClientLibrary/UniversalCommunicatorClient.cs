@@ -1,0 +1,57 @@
+using Newtonsoft.Json;
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using UniversalCommunicatorClientLibrary.Models;
+
+namespace UniversalCommunicatorClientLibrary
+{
+    public class UniversalCommunicatorClient : IUniversalCommunicatorClient
+    {
+        private readonly UniversalCommutatorConfig _config;
+
+        public UniversalCommunicatorClient(UniversalCommutatorConfig config)
+        {
+            _config = config;
+        }
+
+        public bool OpenZReport() => TryPost("zreport/open");
+
+        public bool CloseZReport() => TryPost("zreport/close");
+
+        public SaleResponse Sale(SaleRequest request)
+        {
+            return JsonConvert.DeserializeObject<SaleResponse>(Post("sale", JsonConvert.SerializeObject(request)));
+        }
+
+        private bool TryPost(string path)
+        {
+            try
+            {
+                Post(path, "{}");
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        private string Post(string path, string json)
+        {
+            using (var client = new WebClient { BaseAddress = _config.Address, Encoding = Encoding.UTF8 })
+            {
+                client.Headers[HttpRequestHeader.ContentType] = "application/json";
+                try
+                {
+                    return client.UploadString(path, json);
+                }
+                catch (WebException e) when (e.Response != null)
+                {
+                    throw new InvalidOperationException(new StreamReader(e.Response.GetResponseStream()).ReadToEnd(), e);
+                }
+            }
+        }
+    }
+}
