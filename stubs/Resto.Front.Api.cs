@@ -1,0 +1,146 @@
+// Stand-in for iikoFront's plug-in API (Resto.Front.Api): only the types and members that the plug-in uses.
+using Resto.Front.Api.Data.Orders;
+using Resto.Front.Api.Data.Organization;
+using Resto.Front.Api.Data.Payments;
+using Resto.Front.Api.UI;
+using System;
+using System.Collections.Generic;
+
+namespace Resto.Front.Api
+{
+    public interface IFrontPlugin : IDisposable
+    {
+    }
+
+    public static class PluginContext
+    {
+        public static IOperationService Operations { get; set; }
+        public static INotificationService Notifications { get; set; }
+        public static IIntegrationService Integration { get; set; }
+    }
+
+    public interface IOperationService
+    {
+        IDisposable AddButtonToPluginsMenu(string caption, Action<(IViewManager vm, IReceiptPrinter printer)> callback);
+        IDisposable AddButtonToClosedOrderScreen(string caption, Action<(IOrder order, IViewManager vm, IReceiptPrinter printer)> callback, string iconGeometry);
+        void AddNotificationMessage(string message, string source, TimeSpan timeout);
+        void AddErrorMessage(string message, string source, TimeSpan timeout);
+    }
+
+    public interface INotificationService
+    {
+        IObservable<(IReceiptPrinter printer, IViewManager vm)> CafeSessionOpening { get; }
+        IObservable<(IReceiptPrinter printer, IViewManager vm)> CafeSessionClosing { get; }
+    }
+
+    public interface IIntegrationService
+    {
+        string GetConfigsDirectoryPath();
+    }
+}
+
+namespace Resto.Front.Api.UI
+{
+    public interface IViewManager
+    {
+    }
+
+    public interface IReceiptPrinter
+    {
+    }
+}
+
+namespace Resto.Front.Api.Data.Orders
+{
+    public interface IOrder
+    {
+        Guid Id { get; }
+        int Number { get; }
+        IReadOnlyList<IOrderRootItem> Items { get; }
+        IReadOnlyList<IPaymentItem> Payments { get; }
+    }
+
+    public interface IDeliveryOrder : IOrder
+    {
+        IOrderType OrderType { get; }
+    }
+
+    public interface IOrderType
+    {
+        OrderServiceTypes OrderServiceType { get; }
+    }
+
+    public interface IOrderRootItem
+    {
+    }
+
+    public interface IOrderProductItem : IOrderRootItem
+    {
+        IProduct Product { get; }
+        decimal Amount { get; }
+        decimal Cost { get; }
+        decimal ResultSum { get; }
+        decimal? TaxPercent { get; }
+        IReadOnlyList<IOrderModifierItem> AssignedModifiers { get; }
+    }
+
+    public interface IOrderModifierItem
+    {
+        IProduct Product { get; }
+        decimal Amount { get; }
+        decimal Cost { get; }
+        decimal ResultSum { get; }
+        decimal? TaxPercent { get; }
+    }
+
+    public interface IOrderCompoundItem : IOrderRootItem
+    {
+        decimal Amount { get; }
+        IOrderCompoundItemComponent PrimaryComponent { get; }
+        IOrderCompoundItemComponent SecondaryComponent { get; }
+        IReadOnlyList<IOrderModifierItem> CommonModifiers { get; }
+    }
+
+    public interface IOrderCompoundItemComponent
+    {
+        IProduct Product { get; }
+        decimal Cost { get; }
+        decimal ResultSum { get; }
+        decimal? TaxPercent { get; }
+    }
+
+    public interface IProduct
+    {
+        Guid Id { get; }
+        string Name { get; }
+    }
+}
+
+namespace Resto.Front.Api.Data.Payments
+{
+    public interface IPaymentItem
+    {
+        IPaymentType Type { get; }
+        decimal Sum { get; }
+    }
+
+    public interface IPaymentType
+    {
+        PaymentTypeKind Kind { get; }
+    }
+
+    public enum PaymentTypeKind
+    {
+        Cash,
+        Card
+    }
+}
+
+namespace Resto.Front.Api.Data.Organization
+{
+    public enum OrderServiceTypes
+    {
+        DeliveryByCourier,
+        DeliveryPickUp
+    }
+}
