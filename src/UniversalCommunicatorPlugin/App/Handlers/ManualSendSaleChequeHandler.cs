@@ -1,4 +1,3 @@
-using Awesome.Iiko.ViewSession;
 using Ninject;
 using Resto.Front.Api.UI;
 using Serilog;
@@ -9,11 +8,8 @@ using UniversalCommunicatorClientLibrary.Models;
 using UniversalCommunicatorPlugin.App.Helpers;
 using Resto.Front.Api.Data.Payments;
 using Resto.Front.Api.Data.Orders;
-using Resto.Front.Api.UI.Data.UiUserInteractions;
-using Resto.Front.Api.Data.Device;
 using UniversalCommunicatorPlugin.App.Wpf.Views;
 using System.Windows;
-using UniversalCommunicatorPlugin.App.Loggers.Helpers;
 using Newtonsoft.Json;
 using Serilog.Context;
 using UniversalCommunicatorPlugin.App.Extensions;
@@ -36,6 +32,34 @@ namespace UniversalCommunicatorPlugin.App.Handlers
 
             _logger = logger;
 
+        }
+
+        private void SendFiscalData((IOrder order, IViewManager vm, IReceiptPrinter printer) obj)
+        {
+            var order = obj.order;
+            try
+            {
+                var fiscalData = _fiscalDataService.Get(order.Id);
+                if (fiscalData != null)
+                {
+                    PluginContext.Operations.AddErrorMessage($"Заказ №{order.Number} уже фискализирован, чек №{fiscalData.ReceiptSeq}", TimeSpan.FromSeconds(30));
+                    return;
+                }
+
+                var request = _orderConverter.GetSaleRequest(ref order, true);
+                using (LogContext.PushProperty("Order", order.Number))
+                {
+                    _logger.Information("Отправка чека {Request}", JsonConvert.SerializeObject(request));
+                }
+                var response = _client.Sale(request);
+                _fiscalDataService.Save(order.Id, response);
+                PluginContext.Operations.AddNotificationMessage($"Заказ №{order.Number} фискализирован, чек №{response.ReceiptSeq}", TimeSpan.FromSeconds(30));
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e, e.Message);
+                PluginContext.Operations.AddErrorMessage($"Не удалось фискализировать заказ №{order.Number}: {e.Message}", TimeSpan.FromMinutes(2));
+            }
         }
 
         public void Dispose()
