@@ -1,8 +1,10 @@
-// Stand-in for iikoFront, the host program: it loads the plug-in, keeps its buttons and subscriptions,
-// prints and keeps every notification and error, and turns commands from standard input into the host's events.
+// Stand-in for iikoFront, the host program: it loads the plug-in, keeps its buttons and subscriptions, prints and keeps
+// every notification and error, turns commands from standard input into the host's events, and reads orders from JSON.
 using Newtonsoft.Json.Linq;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Orders;
+using Resto.Front.Api.Data.Organization;
+using Resto.Front.Api.Data.Payments;
 using Resto.Front.Api.UI;
 using System;
 using System.Collections.Generic;
@@ -27,29 +29,28 @@ namespace Stubs
         }
 
         public IFrontPlugin Plugin { get; private set; }
-        public List<string> Messages { get; } = new List<string>();
-        public Dictionary<string, Action<(IViewManager vm, IReceiptPrinter printer)>> PluginsMenuButtons { get; } = new Dictionary<string, Action<(IViewManager vm, IReceiptPrinter printer)>>();
-        public Dictionary<string, Action<(IOrder order, IViewManager vm, IReceiptPrinter printer)>> ClosedOrderScreenButtons { get; } = new Dictionary<string, Action<(IOrder order, IViewManager vm, IReceiptPrinter printer)>>();
-        public Subject<(IReceiptPrinter printer, IViewManager vm)> Opening { get; } = new Subject<(IReceiptPrinter printer, IViewManager vm)>();
-        public Subject<(IReceiptPrinter printer, IViewManager vm)> Closing { get; } = new Subject<(IReceiptPrinter printer, IViewManager vm)>();
-        public IObservable<(IReceiptPrinter printer, IViewManager vm)> CafeSessionOpening => Opening;
-        public IObservable<(IReceiptPrinter printer, IViewManager vm)> CafeSessionClosing => Closing;
+        public List<string> Messages { get; } = new();
+        public Dictionary<string, Action<IOrder>> Buttons { get; } = new();
+        public Subject<(IReceiptPrinter, IViewManager)> Opening { get; } = new();
+        public Subject<(IReceiptPrinter, IViewManager)> Closing { get; } = new();
+        public IObservable<(IReceiptPrinter, IViewManager)> CafeSessionOpening => Opening;
+        public IObservable<(IReceiptPrinter, IViewManager)> CafeSessionClosing => Closing;
 
         public string GetConfigsDirectoryPath() => _configsDirectory;
 
-        public IDisposable AddButtonToPluginsMenu(string caption, Action<(IViewManager vm, IReceiptPrinter printer)> callback) => AddButton(PluginsMenuButtons, caption, callback);
+        public IDisposable AddButtonToPluginsMenu(string caption, Action<(IViewManager, IReceiptPrinter)> callback) => AddButton(caption, order => callback((null, null)));
 
-        public IDisposable AddButtonToClosedOrderScreen(string caption, Action<(IOrder order, IViewManager vm, IReceiptPrinter printer)> callback, string iconGeometry) => AddButton(ClosedOrderScreenButtons, caption, callback);
+        public IDisposable AddButtonToClosedOrderScreen(string caption, Action<(IOrder, IViewManager, IReceiptPrinter)> callback, string iconGeometry) => AddButton(caption, order => callback((order, null, null)));
 
-        private static IDisposable AddButton<T>(Dictionary<string, T> buttons, string caption, T callback)
+        private IDisposable AddButton(string caption, Action<IOrder> callback)
         {
-            buttons.Add(caption, callback);
-            return Disposable.Create(() => buttons.Remove(caption));
+            Buttons.Add(caption, callback);
+            return Disposable.Create(() => Buttons.Remove(caption));
         }
 
-        public void AddNotificationMessage(string message, string source, TimeSpan timeout) => Show($"notification: {message}");
+        public void AddNotificationMessage(string message, string source, TimeSpan timeout) => Show("notification: " + message);
 
-        public void AddErrorMessage(string message, string source, TimeSpan timeout) => Show($"error: {message}");
+        public void AddErrorMessage(string message, string source, TimeSpan timeout) => Show("error: " + message);
 
         private void Show(string line)
         {
@@ -59,74 +60,98 @@ namespace Stubs
 
         public void Load(string pluginPath)
         {
-            Type[] types;
-            try
-            {
-                types = Assembly.LoadFrom(pluginPath).GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                types = e.Types;
-            }
-            Plugin = (IFrontPlugin)Activator.CreateInstance(types.First(q => typeof(IFrontPlugin).IsAssignableFrom(q)));
-        }
-
-        public void Run(string command)
-        {
-            var words = command.Split(new[] { ' ' }, 3);
-            switch (words[0])
-            {
-                case "open":
-                    Opening.OnNext((null, null));
-                    break;
-                case "close":
-                    Closing.OnNext((null, null));
-                    break;
-                case "menu":
-                    PluginsMenuButtons[command.Substring(5)]((null, null));
-                    break;
-                case "order":
-                    ClosedOrderScreenButtons[words[2]]((ReadOrder(words[1]), null, null));
-                    break;
-                default:
-                    throw new ArgumentException($"unknown command: {command}");
-            }
+            var type = Assembly.LoadFrom(pluginPath).GetExportedTypes().First(typeof(IFrontPlugin).IsAssignableFrom);
+            Plugin = (IFrontPlugin)Activator.CreateInstance(type);
         }
 
         public static Order ReadOrder(string path)
         {
             var json = JObject.Parse(File.ReadAllText(path));
-            return json[nameof(DeliveryOrder.OrderServiceType)] == null ? json.ToObject<Order>() : json.ToObject<DeliveryOrder>();
-        }
-
-        public static UniversalCommunicatorServer StartServers()
-        {
-            new BellissimoServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bellissimo.json")).Start();
-            var fiscalService = new UniversalCommunicatorServer();
-            fiscalService.Start();
-            return fiscalService;
+            return json["OrderServiceType"] == null ? json.ToObject<Order>() : json.ToObject<DeliveryOrder>();
         }
 
         private static void Main(string[] args)
         {
-            StartServers();
+            new BellissimoServer();
+            new UniversalCommunicatorServer();
             var host = new FrontHost(Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "configs")).FullName);
             host.Load(args[0]);
-            Console.WriteLine($"loaded {host.Plugin.GetType().FullName}");
             string command;
             while ((command = Console.ReadLine()) != null)
             {
+                var words = command.Split(new[] { ' ' }, 3);
                 try
                 {
-                    host.Run(command);
+                    switch (words[0])
+                    {
+                        case "open":
+                            host.Opening.OnNext((null, null));
+                            break;
+                        case "close":
+                            host.Closing.OnNext((null, null));
+                            break;
+                        case "menu":
+                            host.Buttons[command.Substring(5)](null);
+                            break;
+                        case "order":
+                            host.Buttons[words[2]](ReadOrder(words[1]));
+                            break;
+                    }
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine($"host: {e.Message}");
+                    Console.WriteLine("host: " + e.Message);
                 }
             }
             host.Plugin.Dispose();
-            Console.WriteLine("unloaded");
         }
+    }
+
+    public class Order : IOrder
+    {
+        public Guid Id { get; set; }
+        public int Number { get; set; }
+        public List<OrderLine> Products { get; set; } = new();
+        public List<OrderCompound> Compounds { get; set; } = new();
+        public List<Payment> Payments { get; set; }
+        public IReadOnlyList<IOrderRootItem> Items => Products.Concat<IOrderRootItem>(Compounds).ToList();
+        IReadOnlyList<IPaymentItem> IOrder.Payments => Payments;
+    }
+
+    public class DeliveryOrder : Order, IDeliveryOrder, IOrderType
+    {
+        public OrderServiceTypes OrderServiceType { get; set; }
+        public IOrderType OrderType => this;
+    }
+
+    public class OrderLine : IOrderProductItem, IProduct
+    {
+        public Guid Id { get; set; }
+        public string Name { get; set; }
+        public decimal Amount { get; set; }
+        public decimal Cost { get; set; }
+        public decimal ResultSum { get; set; }
+        public decimal? TaxPercent { get; set; }
+        public List<OrderLine> AssignedModifiers { get; set; } = new();
+        public IProduct Product => this;
+        IReadOnlyList<IOrderModifierItem> IOrderProductItem.AssignedModifiers => AssignedModifiers;
+    }
+
+    public class OrderCompound : IOrderCompoundItem
+    {
+        public decimal Amount { get; set; }
+        public OrderLine PrimaryComponent { get; set; }
+        public OrderLine SecondaryComponent { get; set; }
+        public List<OrderLine> CommonModifiers { get; set; }
+        IOrderCompoundItemComponent IOrderCompoundItem.PrimaryComponent => PrimaryComponent;
+        IOrderCompoundItemComponent IOrderCompoundItem.SecondaryComponent => SecondaryComponent;
+        IReadOnlyList<IOrderModifierItem> IOrderCompoundItem.CommonModifiers => CommonModifiers;
+    }
+
+    public class Payment : IPaymentItem, IPaymentType
+    {
+        public PaymentTypeKind Kind { get; set; }
+        public decimal Sum { get; set; }
+        public IPaymentType Type => this;
     }
 }

@@ -20,27 +20,25 @@ namespace Ninject
             _kernel = kernel;
         }
 
-        public void To<TImplementation>() where TImplementation : T => _kernel.Add(typeof(T), () => _kernel.Create(typeof(TImplementation)));
+        public void To<TImplementation>() where TImplementation : T => ToMethod(() =>
+        {
+            var constructor = typeof(TImplementation).GetConstructors().OrderByDescending(q => q.GetParameters().Length).First();
+            return constructor.Invoke(constructor.GetParameters().Select(q => _kernel.Get(q.ParameterType)).ToArray());
+        });
 
-        public void ToConstant(T value) => _kernel.Add(typeof(T), () => value);
+        public void ToConstant(T value) => ToMethod(() => value);
+
+        private void ToMethod(Func<object> create) => _kernel.Instances[typeof(T)] = new Lazy<object>(create);
     }
 
     public class StandardKernel : IKernel
     {
-        private readonly Dictionary<Type, Lazy<object>> _instances = new Dictionary<Type, Lazy<object>>();
+        internal Dictionary<Type, Lazy<object>> Instances { get; } = new();
 
         public BindingToSyntax<T> Bind<T>() => new BindingToSyntax<T>(this);
 
         public T Get<T>() => (T)Get(typeof(T));
 
-        private object Get(Type type) => _instances[type].Value;
-
-        internal void Add(Type type, Func<object> create) => _instances[type] = new Lazy<object>(create);
-
-        internal object Create(Type type)
-        {
-            var constructor = type.GetConstructors().OrderByDescending(q => q.GetParameters().Length).First();
-            return constructor.Invoke(constructor.GetParameters().Select(q => Get(q.ParameterType)).ToArray());
-        }
+        internal object Get(Type type) => Instances[type].Value;
     }
 }

@@ -21,16 +21,16 @@ namespace Resto.Front.Api
 
     public interface IOperationService
     {
-        IDisposable AddButtonToPluginsMenu(string caption, Action<(IViewManager vm, IReceiptPrinter printer)> callback);
-        IDisposable AddButtonToClosedOrderScreen(string caption, Action<(IOrder order, IViewManager vm, IReceiptPrinter printer)> callback, string iconGeometry);
+        IDisposable AddButtonToPluginsMenu(string caption, Action<(IViewManager, IReceiptPrinter)> callback);
+        IDisposable AddButtonToClosedOrderScreen(string caption, Action<(IOrder, IViewManager, IReceiptPrinter)> callback, string iconGeometry);
         void AddNotificationMessage(string message, string source, TimeSpan timeout);
         void AddErrorMessage(string message, string source, TimeSpan timeout);
     }
 
     public interface INotificationService
     {
-        IObservable<(IReceiptPrinter printer, IViewManager vm)> CafeSessionOpening { get; }
-        IObservable<(IReceiptPrinter printer, IViewManager vm)> CafeSessionClosing { get; }
+        IObservable<(IReceiptPrinter, IViewManager)> CafeSessionOpening { get; }
+        IObservable<(IReceiptPrinter, IViewManager)> CafeSessionClosing { get; }
     }
 
     public interface IIntegrationService
@@ -74,23 +74,22 @@ namespace Resto.Front.Api.Data.Orders
     {
     }
 
-    public interface IOrderProductItem : IOrderRootItem
+    public interface IOrderCompoundItemComponent
     {
         IProduct Product { get; }
-        decimal Amount { get; }
         decimal Cost { get; }
         decimal ResultSum { get; }
         decimal? TaxPercent { get; }
-        IReadOnlyList<IOrderModifierItem> AssignedModifiers { get; }
     }
 
-    public interface IOrderModifierItem
+    public interface IOrderModifierItem : IOrderCompoundItemComponent
     {
-        IProduct Product { get; }
         decimal Amount { get; }
-        decimal Cost { get; }
-        decimal ResultSum { get; }
-        decimal? TaxPercent { get; }
+    }
+
+    public interface IOrderProductItem : IOrderRootItem, IOrderModifierItem
+    {
+        IReadOnlyList<IOrderModifierItem> AssignedModifiers { get; }
     }
 
     public interface IOrderCompoundItem : IOrderRootItem
@@ -99,14 +98,6 @@ namespace Resto.Front.Api.Data.Orders
         IOrderCompoundItemComponent PrimaryComponent { get; }
         IOrderCompoundItemComponent SecondaryComponent { get; }
         IReadOnlyList<IOrderModifierItem> CommonModifiers { get; }
-    }
-
-    public interface IOrderCompoundItemComponent
-    {
-        IProduct Product { get; }
-        decimal Cost { get; }
-        decimal ResultSum { get; }
-        decimal? TaxPercent { get; }
     }
 
     public interface IProduct

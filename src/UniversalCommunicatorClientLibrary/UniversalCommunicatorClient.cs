@@ -7,6 +7,13 @@ using UniversalCommunicatorClientLibrary.Models;
 
 namespace UniversalCommunicatorClientLibrary
 {
+    public interface IUniversalCommunicatorClient
+    {
+        bool OpenZReport();
+        bool CloseZReport();
+        SaleResponse Sale(SaleRequest request);
+    }
+
     public class UniversalCommunicatorClient : IUniversalCommunicatorClient
     {
         private readonly UniversalCommutatorConfig _config;
@@ -20,10 +27,7 @@ namespace UniversalCommunicatorClientLibrary
 
         public bool CloseZReport() => TryPost("zreport/close");
 
-        public SaleResponse Sale(SaleRequest request)
-        {
-            return JsonConvert.DeserializeObject<SaleResponse>(Post("sale", JsonConvert.SerializeObject(request)));
-        }
+        public SaleResponse Sale(SaleRequest request) => JsonConvert.DeserializeObject<SaleResponse>(Post("sale", JsonConvert.SerializeObject(request)));
 
         private bool TryPost(string path)
         {
@@ -42,14 +46,13 @@ namespace UniversalCommunicatorClientLibrary
         {
             using (var client = new WebClient { BaseAddress = _config.Address, Encoding = Encoding.UTF8 })
             {
-                client.Headers[HttpRequestHeader.ContentType] = "application/json";
                 try
                 {
                     return client.UploadString(path, json);
                 }
                 catch (WebException e) when (e.Response != null)
                 {
-                    throw new InvalidOperationException(new StreamReader(e.Response.GetResponseStream()).ReadToEnd(), e);
+                    throw new InvalidOperationException(new StreamReader(e.Response.GetResponseStream()).ReadToEnd());
                 }
             }
         }

@@ -17,20 +17,12 @@ namespace UniversalCommunicatorPlugin
 {
     public class FrontPlugin : IFrontPlugin
     {
-        private readonly CompositeDisposable _disposables = new CompositeDisposable();
+        private readonly CompositeDisposable _disposables = new();
 
         public FrontPlugin()
         {
-            var config = UniversalCommunicatorConfigHelper.Load();
-            var logger = new LoggerConfiguration()
-                .Enrich.FromLogContext()
-                .WriteTo.File(Path.Combine(PluginContext.IntegrationService.GetConfigsDirectoryPath(), "logs", "UniversalCommunicatorPlugin.log"),
-                    outputTemplate: "{Timestamp:yyyy-MM-dd HH:mm:ss.fff} [{Level:u3}] {Message:lj} {Properties}{NewLine}{Exception}")
-                .CreateLogger()
-                .DisposeWith(_disposables);
-
             var kernel = new StandardKernel();
-            kernel.Bind<UniversalCommutatorConfig>().ToConstant(config);
+            kernel.Bind<UniversalCommutatorConfig>().ToConstant(UniversalCommunicatorConfigHelper.Load());
             kernel.Bind<IAppCache>().ToConstant(new CachingService());
             kernel.Bind<IBellissimoConfig>().To<BellissimoConfig>();
             kernel.Bind<IMenuItemsClient>().To<MenuItemsClient>();
@@ -40,14 +32,16 @@ namespace UniversalCommunicatorPlugin
             kernel.Bind<IFiscalDataService>().To<FiscalDataService>();
             ServiceProvider.Container = kernel;
 
-            new CafeSessionHandler(_disposables, logger).DisposeWith(_disposables);
-            new ConfigurationButtonHandler(_disposables, logger).DisposeWith(_disposables);
-            new ManualSendSaleChequeHandler(_disposables, logger).DisposeWith(_disposables);
+            var logger = new LoggerConfiguration()
+                .Enrich.FromLogContext()
+                .WriteTo.File(Path.Combine(PluginContext.IntegrationService.GetConfigsDirectoryPath(), "UniversalCommunicatorPlugin.log"), outputTemplate: "{Timestamp:HH:mm:ss} [{Level:u3}] {Message:lj} {Properties}{NewLine}{Exception}")
+                .CreateLogger()
+                .DisposeWith(_disposables);
+            new CafeSessionHandler(_disposables, logger);
+            new ConfigurationButtonHandler(_disposables, logger);
+            new ManualSendSaleChequeHandler(_disposables, logger);
         }
 
-        public void Dispose()
-        {
-            _disposables.Dispose();
-        }
+        public void Dispose() => _disposables.Dispose();
     }
 }

@@ -11,3 +11,11 @@ namespace UniversalCommunicatorPlugin
         public static IKernel Container => Plugin.Extension.ServiceProvider.Container;
     }
 }
+
+namespace Plugin.Extension
+{
+    public static class ServiceProvider
+    {
+        public static IKernel Container { get; set; }
+    }
+}

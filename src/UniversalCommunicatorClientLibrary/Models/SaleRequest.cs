@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace UniversalCommunicatorClientLibrary.Models
@@ -28,5 +29,13 @@ namespace UniversalCommunicatorClientLibrary.Models
         public long Other { get; set; }
         public long Vat { get; set; }
         public long VatPercent { get; set; }
+    }
+
+    public class SaleResponse
+    {
+        public long ReceiptSeq { get; set; }
+        public string TerminalId { get; set; }
+        public DateTime DateTime { get; set; }
+        public string FiscalSign { get; set; }
     }
 }

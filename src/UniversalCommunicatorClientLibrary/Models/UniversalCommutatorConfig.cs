@@ -6,7 +6,7 @@ namespace UniversalCommunicatorClientLibrary.Models
         public string BellissimoAddress { get; set; }
         public string TerminalId { get; set; }
 
-        public static UniversalCommutatorConfig Default => new UniversalCommutatorConfig
+        public static UniversalCommutatorConfig Default => new()
         {
             Address = "http://localhost:5010/",
             BellissimoAddress = "http://localhost:5011/",

@@ -34,9 +34,9 @@ namespace UniversalCommunicatorPlugin.App.Handlers
 
         }
 
-        private void SendFiscalData((IOrder order, IViewManager vm, IReceiptPrinter printer) obj)
+        private void SendFiscalData((IOrder, IViewManager, IReceiptPrinter) obj)
         {
-            var order = obj.order;
+            var order = obj.Item1;
             try
             {
                 var fiscalData = _fiscalDataService.Get(order.Id);

@@ -5,6 +5,12 @@ using UniversalCommunicatorClientLibrary.Models;
 
 namespace UniversalCommunicatorPlugin.App.Helpers
 {
+    internal interface IFiscalDataService
+    {
+        SaleResponse Get(Guid orderId);
+        void Save(Guid orderId, SaleResponse fiscalData);
+    }
+
     internal class FiscalDataService : IFiscalDataService
     {
         public SaleResponse Get(Guid orderId)
@@ -13,10 +19,7 @@ namespace UniversalCommunicatorPlugin.App.Helpers
             return File.Exists(path) ? JsonConvert.DeserializeObject<SaleResponse>(File.ReadAllText(path)) : null;
         }
 
-        public void Save(Guid orderId, SaleResponse fiscalData)
-        {
-            File.WriteAllText(GetPath(orderId), JsonConvert.SerializeObject(fiscalData));
-        }
+        public void Save(Guid orderId, SaleResponse fiscalData) => File.WriteAllText(GetPath(orderId), JsonConvert.SerializeObject(fiscalData));
 
         private static string GetPath(Guid orderId)
         {

@@ -9,7 +9,7 @@ namespace UniversalCommunicatorPlugin.App.Wpf.Views
 {
     internal class ConfigurationView : Window
     {
-        private readonly StackPanel _panel = new StackPanel { Margin = new Thickness(10), MinWidth = 300 };
+        private readonly StackPanel _panel = new StackPanel { Margin = new Thickness(10) };
 
         private ConfigurationView(UniversalCommutatorConfig config)
         {
@@ -18,7 +18,7 @@ namespace UniversalCommunicatorPlugin.App.Wpf.Views
             var address = AddTextBox("Адрес Universal Communicator", config.Address);
             var bellissimoAddress = AddTextBox("Адрес Bellissimo EPOS", config.BellissimoAddress);
             var terminalId = AddTextBox("Терминал", config.TerminalId);
-            var save = new Button { Content = "Сохранить", Margin = new Thickness(0, 10, 0, 0) };
+            var save = new Button { Content = "Сохранить" };
             save.Click += (sender, e) =>
             {
                 config.Address = address.Text;
@@ -31,14 +31,11 @@ namespace UniversalCommunicatorPlugin.App.Wpf.Views
             Content = _panel;
         }
 
-        public static ConfigurationView Generator(IViewManager viewManager)
-        {
-            return new ConfigurationView(PluginContext.Container.Get<UniversalCommutatorConfig>());
-        }
+        public static ConfigurationView Generator(IViewManager viewManager) => new ConfigurationView(PluginContext.Container.Get<UniversalCommutatorConfig>());
 
         private TextBox AddTextBox(string caption, string text)
         {
-            var textBox = new TextBox { Text = text };
+            var textBox = new TextBox { Text = text, MinWidth = 300 };
             _panel.Children.Add(new Label { Content = caption });
             _panel.Children.Add(textBox);
             return textBox;

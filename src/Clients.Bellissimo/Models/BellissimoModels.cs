@@ -3,6 +3,13 @@ using System.Collections.Generic;
 
 namespace Clients.Bellissimo.Models
 {
+    public class ProductDto
+    {
+        public Guid Id { get; set; }
+        public string PackageCode { get; set; }
+        public string Ikpu { get; set; }
+    }
+
     public class OrganizationDto
     {
         public string Inn { get; set; }

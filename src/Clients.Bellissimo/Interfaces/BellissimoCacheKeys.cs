@@ -1,8 +1,0 @@
-namespace Clients.Bellissimo.Interfaces
-{
-    public enum BellissimoCacheKeys
-    {
-        BellissimoOrganization,
-        BellissimoMenu
-    }
-}

@@ -1,8 +1,0 @@
-namespace Clients.Bellissimo.Interfaces
-{
-    public interface IBellissimoConfig
-    {
-        string Address { get; }
-        string TerminalId { get; }
-    }
-}

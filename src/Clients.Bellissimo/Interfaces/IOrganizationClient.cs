@@ -1,9 +1,0 @@
-using Clients.Bellissimo.Models;
-
-namespace Clients.Bellissimo.Interfaces
-{
-    public interface IOrganizationClient
-    {
-        OrganizationDto GetOrganization();
-    }
-}
