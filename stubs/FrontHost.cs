@@ -1,5 +1,4 @@
-// Stand-in for iikoFront, the host program: it loads the plug-in, keeps its buttons and subscriptions, prints and keeps
-// every notification and error, turns commands from standard input into the host's events, and reads orders from JSON.
+// Stand-in for iikoFront, the host program that loads the plug-in, and its plain orders read from JSON files.
 using Newtonsoft.Json.Linq;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Orders;
@@ -58,11 +57,7 @@ namespace Stubs
             Console.WriteLine(line);
         }
 
-        public void Load(string pluginPath)
-        {
-            var type = Assembly.LoadFrom(pluginPath).GetExportedTypes().First(typeof(IFrontPlugin).IsAssignableFrom);
-            Plugin = (IFrontPlugin)Activator.CreateInstance(type);
-        }
+        public void Load(string pluginPath) => Plugin = (IFrontPlugin)Activator.CreateInstance(Assembly.LoadFrom(pluginPath).GetExportedTypes().First(typeof(IFrontPlugin).IsAssignableFrom));
 
         public static Order ReadOrder(string path)
         {
@@ -72,8 +67,7 @@ namespace Stubs
 
         private static void Main(string[] args)
         {
-            new BellissimoServer();
-            new UniversalCommunicatorServer();
+            new Servers();
             var host = new FrontHost(Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "configs")).FullName);
             host.Load(args[0]);
             string command;

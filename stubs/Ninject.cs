@@ -1,4 +1,4 @@
-// Stand-in for Ninject, which NuGet does not serve here: a small working container with only the members that the plug-in calls.
+// Stand-in for Ninject, which NuGet does not serve: a small working container with the members that the plug-in calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,14 +15,11 @@ namespace Ninject
     {
         private readonly StandardKernel _kernel;
 
-        internal BindingToSyntax(StandardKernel kernel)
-        {
-            _kernel = kernel;
-        }
+        internal BindingToSyntax(StandardKernel kernel) => _kernel = kernel;
 
         public void To<TImplementation>() where TImplementation : T => ToMethod(() =>
         {
-            var constructor = typeof(TImplementation).GetConstructors().OrderByDescending(q => q.GetParameters().Length).First();
+            var constructor = typeof(TImplementation).GetConstructors().Single();
             return constructor.Invoke(constructor.GetParameters().Select(q => _kernel.Get(q.ParameterType)).ToArray());
         });
 

@@ -1,4 +1,4 @@
-// Stand-in for iikoFront's plug-in API (Resto.Front.Api): only the types and members that the plug-in uses.
+// Stand-in for iikoFront's plug-in API (Resto.Front.Api): the types and members that the plug-in uses.
 using Resto.Front.Api.Data.Orders;
 using Resto.Front.Api.Data.Organization;
 using Resto.Front.Api.Data.Payments;

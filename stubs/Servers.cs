@@ -1,5 +1,5 @@
-// Stand-ins for the two servers that the plug-in calls: the Universal Communicator service (the fiscal module's
-// server: it keeps the shift and its receipts) and the Bellissimo EPOS service (it answers from bellissimo.json).
+// Stand-in for the two servers that the plug-in calls, one HttpListener on both addresses: the Universal Communicator
+// service (the fiscal module's server: it keeps the shift and its receipts) and the Bellissimo EPOS service (it answers from bellissimo.json).
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -13,12 +13,16 @@ using UniversalCommunicatorClientLibrary.Models;
 
 namespace Stubs
 {
-    public abstract class StubServer
+    public class Servers
     {
-        protected StubServer(string address)
+        private bool _shiftOpen;
+        private long _receiptSeq;
+
+        public Servers()
         {
             var listener = new HttpListener();
-            listener.Prefixes.Add(address);
+            listener.Prefixes.Add(UniversalCommutatorConfig.Default.Address);
+            listener.Prefixes.Add(UniversalCommutatorConfig.Default.BellissimoAddress);
             listener.Start();
             new Thread(() =>
             {
@@ -26,31 +30,23 @@ namespace Stubs
                 {
                     var context = listener.GetContext();
                     var (status, answer) = Answer(context.Request, new StreamReader(context.Request.InputStream).ReadToEnd());
-                    var bytes = Encoding.UTF8.GetBytes(answer);
                     context.Response.StatusCode = status;
-                    context.Response.Close(bytes, false);
+                    context.Response.Close(Encoding.UTF8.GetBytes(answer), false);
                 }
             }) { IsBackground = true }.Start();
         }
 
-        protected abstract (int, string) Answer(HttpListenerRequest request, string body);
-    }
-
-    public class UniversalCommunicatorServer : StubServer
-    {
-        private bool _shiftOpen;
-        private long _receiptSeq;
-
-        public UniversalCommunicatorServer() : base(UniversalCommutatorConfig.Default.Address)
-        {
-        }
-
         public List<SaleRequest> Receipts { get; } = new();
 
-        protected override (int, string) Answer(HttpListenerRequest request, string body)
+        private (int, string) Answer(HttpListenerRequest request, string body)
         {
             switch (request.Url.AbsolutePath)
             {
+                case "/menu":
+                case "/organization":
+                    var data = JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bellissimo.json")));
+                    var answer = request.QueryString["terminalId"] == null ? data["menu"] : data["organizations"][request.QueryString["terminalId"]];
+                    return answer == null ? (404, "Терминал не найден") : (200, answer.ToString());
                 case "/zreport/open" when _shiftOpen:
                     return (409, "Смена уже открыта");
                 case "/zreport/open":
@@ -75,19 +71,5 @@ namespace Stubs
         }
 
         private static long Total(SaleRequest sale) => sale.SaleParams.Items.Sum(q => q.Price - q.Discount - q.Other);
-    }
-
-    public class BellissimoServer : StubServer
-    {
-        public BellissimoServer() : base(UniversalCommutatorConfig.Default.BellissimoAddress)
-        {
-        }
-
-        protected override (int, string) Answer(HttpListenerRequest request, string body)
-        {
-            var data = JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bellissimo.json")));
-            var answer = request.Url.AbsolutePath == "/menu" ? data["menu"] : data["organizations"][request.QueryString["terminalId"]];
-            return answer == null ? (404, "Терминал не найден") : (200, answer.ToString());
-        }
     }
 }

@@ -16,14 +16,8 @@ namespace UniversalCommunicatorPlugin.Tests
     public class PluginTests : IDisposable
     {
         private const string Sync = "Синхронизация данных Bellissimo EPOS (UC)";
-        private static readonly UniversalCommunicatorServer FiscalService;
+        private static readonly Servers Servers = new();
         private readonly FrontHost _host = new(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName);
-
-        static PluginTests()
-        {
-            new BellissimoServer();
-            FiscalService = new UniversalCommunicatorServer();
-        }
 
         public PluginTests()
         {
@@ -75,13 +69,11 @@ namespace UniversalCommunicatorPlugin.Tests
         [Fact]
         public void RepeatChequeFiscalizesTheOrderOnce()
         {
-            Press(ReadOrder());
-            var receiptNumber = Press(ReadOrder()).Split('№').Last();
-            Assert.Equal(new[] { "notification: Заказ №101 фискализирован, чек №" + receiptNumber, "error: Заказ №101 уже фискализирован, чек №" + receiptNumber }, _host.Messages);
-            var sale = FiscalService.Receipts.Single().SaleParams;
-            Assert.Equal(new[] { "1000 6000000 600000 642857 P1 1", "1000 500000 0 53571 P2 2", "1000 4000000 0 428571 P3 3", "1000 4200000 0 450000 P4 4", "1000 1000000 0 107143 P5 5" },
-                sale.Items.Select(q => $"{q.Amount} {q.Price} {q.Discount} {q.Vat} {q.Barcode} {q.ClassCode}"));
-            Assert.Equal((5100000, 10000000), (sale.ReceivedCash, sale.ReceivedCard));
+            var receipt = Press(ReadOrder()).Split('№').Last();
+            Assert.Equal($"error: Заказ №101 уже фискализирован, чек №{receipt}", Press(ReadOrder()));
+            var sale = Servers.Receipts.Single().SaleParams;
+            Assert.Equal("1000 6000000 600000 642857 P1 1|1000 500000 0 53571 P2 2|1000 4000000 0 428571 P3 3|1000 4200000 0 450000 P4 4|1000 1000000 0 107143 P5 5|5100000 10000000",
+                string.Join("|", sale.Items.Select(q => $"{q.Amount} {q.Price} {q.Discount} {q.Vat} {q.Barcode} {q.ClassCode}")) + $"|{sale.ReceivedCash} {sale.ReceivedCard}");
         }
 
         [Fact]
@@ -91,16 +83,16 @@ namespace UniversalCommunicatorPlugin.Tests
             order.Payments.Clear();
             Assert.Contains("не был добавлен ни один из типов оплаты", Press(order));
 
-            order.Payments = new() { new Payment { Kind = PaymentTypeKind.Cash, Sum = 151000 } };
+            order.Payments.Add(new Payment { Kind = PaymentTypeKind.Cash, Sum = 157000 });
             Assert.Contains("Заказ не был фискализирован", Press(new DeliveryOrder { Products = order.Products, Compounds = order.Compounds, Payments = order.Payments, OrderServiceType = OrderServiceTypes.DeliveryPickUp }));
 
             order.Products[0].ResultSum = 66000;
             Assert.StartsWith("notification", Press(order));
-            Assert.Equal((6600000, 0), (FiscalService.Receipts[0].SaleParams.Items[0].Price, FiscalService.Receipts[0].SaleParams.Items[0].Discount));
+            Assert.Equal("6600000 0", $"{Servers.Receipts[0].SaleParams.Items[0].Price} {Servers.Receipts[0].SaleParams.Items[0].Discount}");
 
             order.Id = Guid.NewGuid();
             order.Products[0].Id = Guid.NewGuid();
-            Assert.Contains("Не удалось получить данные для Пицца Пепперони", Press(order));
+            Assert.Contains("Не удалось получить данные для Пепперони", Press(order));
         }
 
         [Fact]

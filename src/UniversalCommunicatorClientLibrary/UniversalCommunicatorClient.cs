@@ -18,10 +18,7 @@ namespace UniversalCommunicatorClientLibrary
     {
         private readonly UniversalCommutatorConfig _config;
 
-        public UniversalCommunicatorClient(UniversalCommutatorConfig config)
-        {
-            _config = config;
-        }
+        public UniversalCommunicatorClient(UniversalCommutatorConfig config) => _config = config;
 
         public bool OpenZReport() => TryPost("zreport/open");
 

@@ -34,7 +34,7 @@ namespace UniversalCommunicatorPlugin
 
             var logger = new LoggerConfiguration()
                 .Enrich.FromLogContext()
-                .WriteTo.File(Path.Combine(PluginContext.IntegrationService.GetConfigsDirectoryPath(), "UniversalCommunicatorPlugin.log"), outputTemplate: "{Timestamp:HH:mm:ss} [{Level:u3}] {Message:lj} {Properties}{NewLine}{Exception}")
+                .WriteTo.File(Path.Combine(PluginContext.IntegrationService.GetConfigsDirectoryPath(), "UniversalCommunicatorPlugin.log"))
                 .CreateLogger()
                 .DisposeWith(_disposables);
             new CafeSessionHandler(_disposables, logger);

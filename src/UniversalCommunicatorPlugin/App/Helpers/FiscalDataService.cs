@@ -13,18 +13,10 @@ namespace UniversalCommunicatorPlugin.App.Helpers
 
     internal class FiscalDataService : IFiscalDataService
     {
-        public SaleResponse Get(Guid orderId)
-        {
-            var path = GetPath(orderId);
-            return File.Exists(path) ? JsonConvert.DeserializeObject<SaleResponse>(File.ReadAllText(path)) : null;
-        }
+        public SaleResponse Get(Guid orderId) => File.Exists(GetPath(orderId)) ? JsonConvert.DeserializeObject<SaleResponse>(File.ReadAllText(GetPath(orderId))) : null;
 
         public void Save(Guid orderId, SaleResponse fiscalData) => File.WriteAllText(GetPath(orderId), JsonConvert.SerializeObject(fiscalData));
 
-        private static string GetPath(Guid orderId)
-        {
-            var directory = Directory.CreateDirectory(Path.Combine(PluginContext.IntegrationService.GetConfigsDirectoryPath(), "FiscalData"));
-            return Path.Combine(directory.FullName, $"{orderId}.json");
-        }
+        private static string GetPath(Guid orderId) => Path.Combine(PluginContext.IntegrationService.GetConfigsDirectoryPath(), $"fiscal_{orderId}.json");
     }
 }

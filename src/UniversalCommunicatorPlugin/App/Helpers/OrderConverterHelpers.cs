@@ -17,10 +17,7 @@ namespace UniversalCommunicatorPlugin.App.Helpers
     {
         private readonly UniversalCommutatorConfig _config;
 
-        public BellissimoConfig(UniversalCommutatorConfig config)
-        {
-            _config = config;
-        }
+        public BellissimoConfig(UniversalCommutatorConfig config) => _config = config;
 
         public string Address => _config.BellissimoAddress;
         public string TerminalId => _config.TerminalId;

@@ -9,36 +9,29 @@ namespace UniversalCommunicatorPlugin.App.Wpf.Views
 {
     internal class ConfigurationView : Window
     {
-        private readonly StackPanel _panel = new StackPanel { Margin = new Thickness(10) };
-
-        private ConfigurationView(UniversalCommutatorConfig config)
+        public static ConfigurationView Generator(IViewManager viewManager)
         {
-            Title = "Конфигурация Universal Communicator";
-            SizeToContent = SizeToContent.WidthAndHeight;
-            var address = AddTextBox("Адрес Universal Communicator", config.Address);
-            var bellissimoAddress = AddTextBox("Адрес Bellissimo EPOS", config.BellissimoAddress);
-            var terminalId = AddTextBox("Терминал", config.TerminalId);
+            var config = PluginContext.Container.Get<UniversalCommutatorConfig>();
+            var address = new TextBox { Text = config.Address };
+            var bellissimoAddress = new TextBox { Text = config.BellissimoAddress };
+            var terminalId = new TextBox { Text = config.TerminalId };
             var save = new Button { Content = "Сохранить" };
+            var view = new ConfigurationView
+            {
+                Title = "Конфигурация Universal Communicator",
+                Width = 400,
+                SizeToContent = SizeToContent.Height,
+                Content = new StackPanel { Children = { new Label { Content = "Адрес UC" }, address, new Label { Content = "Адрес Bellissimo" }, bellissimoAddress, new Label { Content = "Терминал" }, terminalId, save } }
+            };
             save.Click += (sender, e) =>
             {
                 config.Address = address.Text;
                 config.BellissimoAddress = bellissimoAddress.Text;
                 config.TerminalId = terminalId.Text;
                 UniversalCommunicatorConfigHelper.Save(config);
-                Close();
+                view.Close();
             };
-            _panel.Children.Add(save);
-            Content = _panel;
-        }
-
-        public static ConfigurationView Generator(IViewManager viewManager) => new ConfigurationView(PluginContext.Container.Get<UniversalCommutatorConfig>());
-
-        private TextBox AddTextBox(string caption, string text)
-        {
-            var textBox = new TextBox { Text = text, MinWidth = 300 };
-            _panel.Children.Add(new Label { Content = caption });
-            _panel.Children.Add(textBox);
-            return textBox;
+            return view;
         }
     }
 }
