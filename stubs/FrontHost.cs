@@ -1,4 +1,7 @@
-// Stand-in for iikoFront, the host program that loads the plug-in, and its plain orders read from JSON files.
+// Stand-ins for iikoFront, the host program that loads the plug-in (its orders are read from JSON files), and for the two
+// servers that the plug-in calls on one HttpListener: the Universal Communicator service (the fiscal module's server:
+// it keeps the shift and its receipts) and the Bellissimo EPOS service (it answers from bellissimo.json).
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Orders;
@@ -9,143 +12,206 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reactive.Disposables;
 using System.Reactive.Subjects;
 using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using UniversalCommunicatorClientLibrary.Models;
 
-namespace Stubs
+namespace Stubs;
+
+public class FrontHost : IOperationService, INotificationService, IIntegrationService
 {
-    public class FrontHost : IOperationService, INotificationService, IIntegrationService
+    private readonly string _configsDirectory;
+
+    public FrontHost(string configsDirectory)
     {
-        private readonly string _configsDirectory;
+        _configsDirectory = configsDirectory;
+        PluginContext.Operations = this;
+        PluginContext.Notifications = this;
+        PluginContext.Integration = this;
+    }
 
-        public FrontHost(string configsDirectory)
+    public IFrontPlugin Plugin { get; private set; }
+    public List<string> Messages { get; } = new();
+    public Dictionary<string, Action<IOrder>> Buttons { get; } = new();
+    public Subject<(IReceiptPrinter, IViewManager)> Opening { get; } = new();
+    public Subject<(IReceiptPrinter, IViewManager)> Closing { get; } = new();
+    public IObservable<(IReceiptPrinter, IViewManager)> CafeSessionOpening => Opening;
+    public IObservable<(IReceiptPrinter, IViewManager)> CafeSessionClosing => Closing;
+
+    public string GetConfigsDirectoryPath() => _configsDirectory;
+
+    public IDisposable AddButtonToPluginsMenu(string caption, Action<(IViewManager, IReceiptPrinter)> callback) => AddButton(caption, order => callback((null, null)));
+
+    public IDisposable AddButtonToClosedOrderScreen(string caption, Action<(IOrder, IViewManager, IReceiptPrinter)> callback, string iconGeometry) => AddButton(caption, order => callback((order, null, null)));
+
+    private IDisposable AddButton(string caption, Action<IOrder> callback)
+    {
+        Buttons.Add(caption, callback);
+        return Disposable.Create(() => Buttons.Remove(caption));
+    }
+
+    public void AddNotificationMessage(string message, string source, TimeSpan timeout) => Show("notification: " + message);
+
+    public void AddErrorMessage(string message, string source, TimeSpan timeout) => Show("error: " + message);
+
+    private void Show(string line)
+    {
+        Messages.Add(line);
+        Console.WriteLine(line);
+    }
+
+    public void Load(string pluginPath) => Plugin = (IFrontPlugin)Activator.CreateInstance(Assembly.LoadFrom(pluginPath).GetExportedTypes().First(typeof(IFrontPlugin).IsAssignableFrom));
+
+    public static Order ReadOrder(string path)
+    {
+        var json = JObject.Parse(File.ReadAllText(path));
+        return json["OrderServiceType"] == null ? json.ToObject<Order>() : json.ToObject<DeliveryOrder>();
+    }
+
+    private static void Main(string[] args)
+    {
+        new Servers();
+        var host = new FrontHost(Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "configs")).FullName);
+        host.Load(args[0]);
+        string command;
+        while ((command = Console.ReadLine()) != null)
         {
-            _configsDirectory = configsDirectory;
-            PluginContext.Operations = this;
-            PluginContext.Notifications = this;
-            PluginContext.Integration = this;
-        }
-
-        public IFrontPlugin Plugin { get; private set; }
-        public List<string> Messages { get; } = new();
-        public Dictionary<string, Action<IOrder>> Buttons { get; } = new();
-        public Subject<(IReceiptPrinter, IViewManager)> Opening { get; } = new();
-        public Subject<(IReceiptPrinter, IViewManager)> Closing { get; } = new();
-        public IObservable<(IReceiptPrinter, IViewManager)> CafeSessionOpening => Opening;
-        public IObservable<(IReceiptPrinter, IViewManager)> CafeSessionClosing => Closing;
-
-        public string GetConfigsDirectoryPath() => _configsDirectory;
-
-        public IDisposable AddButtonToPluginsMenu(string caption, Action<(IViewManager, IReceiptPrinter)> callback) => AddButton(caption, order => callback((null, null)));
-
-        public IDisposable AddButtonToClosedOrderScreen(string caption, Action<(IOrder, IViewManager, IReceiptPrinter)> callback, string iconGeometry) => AddButton(caption, order => callback((order, null, null)));
-
-        private IDisposable AddButton(string caption, Action<IOrder> callback)
-        {
-            Buttons.Add(caption, callback);
-            return Disposable.Create(() => Buttons.Remove(caption));
-        }
-
-        public void AddNotificationMessage(string message, string source, TimeSpan timeout) => Show("notification: " + message);
-
-        public void AddErrorMessage(string message, string source, TimeSpan timeout) => Show("error: " + message);
-
-        private void Show(string line)
-        {
-            Messages.Add(line);
-            Console.WriteLine(line);
-        }
-
-        public void Load(string pluginPath) => Plugin = (IFrontPlugin)Activator.CreateInstance(Assembly.LoadFrom(pluginPath).GetExportedTypes().First(typeof(IFrontPlugin).IsAssignableFrom));
-
-        public static Order ReadOrder(string path)
-        {
-            var json = JObject.Parse(File.ReadAllText(path));
-            return json["OrderServiceType"] == null ? json.ToObject<Order>() : json.ToObject<DeliveryOrder>();
-        }
-
-        private static void Main(string[] args)
-        {
-            new Servers();
-            var host = new FrontHost(Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "configs")).FullName);
-            host.Load(args[0]);
-            string command;
-            while ((command = Console.ReadLine()) != null)
+            var words = command.Split(new[] { ' ' }, 3);
+            try
             {
-                var words = command.Split(new[] { ' ' }, 3);
-                try
+                switch (words[0])
                 {
-                    switch (words[0])
-                    {
-                        case "open":
-                            host.Opening.OnNext((null, null));
-                            break;
-                        case "close":
-                            host.Closing.OnNext((null, null));
-                            break;
-                        case "menu":
-                            host.Buttons[command.Substring(5)](null);
-                            break;
-                        case "order":
-                            host.Buttons[words[2]](ReadOrder(words[1]));
-                            break;
-                    }
-                }
-                catch (Exception e)
-                {
-                    Console.WriteLine("host: " + e.Message);
+                    case "open":
+                        host.Opening.OnNext((null, null));
+                        break;
+                    case "close":
+                        host.Closing.OnNext((null, null));
+                        break;
+                    case "menu":
+                        host.Buttons[command.Substring(5)](null);
+                        break;
+                    case "order":
+                        host.Buttons[words[2]](ReadOrder(words[1]));
+                        break;
                 }
             }
-            host.Plugin.Dispose();
+            catch (Exception e)
+            {
+                Console.WriteLine("host: " + e.Message);
+            }
+        }
+        host.Plugin.Dispose();
+    }
+}
+
+public class Order : IOrder
+{
+    public Guid Id { get; set; }
+    public int Number { get; set; }
+    public List<OrderLine> Products { get; set; } = new();
+    public List<OrderCompound> Compounds { get; set; } = new();
+    public List<Payment> Payments { get; set; }
+    public IReadOnlyList<IOrderRootItem> Items => Products.Concat<IOrderRootItem>(Compounds).ToList();
+    IReadOnlyList<IPaymentItem> IOrder.Payments => Payments;
+}
+
+public class DeliveryOrder : Order, IDeliveryOrder, IOrderType
+{
+    public OrderServiceTypes OrderServiceType { get; set; }
+    public IOrderType OrderType => this;
+}
+
+public class OrderLine : IOrderProductItem, IProduct
+{
+    public Guid Id { get; set; }
+    public string Name { get; set; }
+    public decimal Amount { get; set; }
+    public decimal Cost { get; set; }
+    public decimal ResultSum { get; set; }
+    public decimal? TaxPercent { get; set; }
+    public List<OrderLine> AssignedModifiers { get; set; } = new();
+    public IProduct Product => this;
+    IReadOnlyList<IOrderModifierItem> IOrderProductItem.AssignedModifiers => AssignedModifiers;
+}
+
+public class OrderCompound : IOrderCompoundItem
+{
+    public decimal Amount { get; set; }
+    public OrderLine PrimaryComponent { get; set; }
+    public OrderLine SecondaryComponent { get; set; }
+    public List<OrderLine> CommonModifiers { get; set; }
+    IOrderCompoundItemComponent IOrderCompoundItem.PrimaryComponent => PrimaryComponent;
+    IOrderCompoundItemComponent IOrderCompoundItem.SecondaryComponent => SecondaryComponent;
+    IReadOnlyList<IOrderModifierItem> IOrderCompoundItem.CommonModifiers => CommonModifiers;
+}
+
+public class Payment : IPaymentItem, IPaymentType
+{
+    public PaymentTypeKind Kind { get; set; }
+    public decimal Sum { get; set; }
+    public IPaymentType Type => this;
+}
+
+public class Servers
+{
+    private bool _shiftOpen;
+    private long _receiptSeq;
+
+    public Servers()
+    {
+        var listener = new HttpListener();
+        listener.Prefixes.Add(UniversalCommutatorConfig.Default.Address);
+        listener.Prefixes.Add(UniversalCommutatorConfig.Default.BellissimoAddress);
+        listener.Start();
+        Task.Run(() =>
+        {
+            while (true)
+            {
+                var context = listener.GetContext();
+                var (status, answer) = Answer(context.Request, new StreamReader(context.Request.InputStream).ReadToEnd());
+                context.Response.StatusCode = status;
+                context.Response.Close(Encoding.UTF8.GetBytes(answer), false);
+            }
+        });
+    }
+
+    public List<SaleRequest> Receipts { get; } = new();
+
+    private (int, string) Answer(HttpListenerRequest request, string body)
+    {
+        switch (request.Url.AbsolutePath)
+        {
+            case "/menu":
+            case "/organization":
+                var data = JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bellissimo.json")));
+                var answer = request.QueryString["terminalId"] == null ? data["menu"] : data["organizations"][request.QueryString["terminalId"]];
+                return answer == null ? (404, "Терминал не найден") : (200, answer.ToString());
+            case "/zreport/open" when _shiftOpen:
+                return (409, "Смена уже открыта");
+            case "/zreport/open":
+                _shiftOpen = true;
+                Receipts.Clear();
+                return (200, "{}");
+            case "/zreport/close" when _shiftOpen:
+                _shiftOpen = false;
+                return (200, JsonConvert.SerializeObject(new { ReceiptCount = Receipts.Count, Total = Receipts.Sum(Total) }));
+            case "/sale" when _shiftOpen:
+                var sale = JsonConvert.DeserializeObject<SaleRequest>(body);
+                if (sale.SaleParams.ReceivedCash + sale.SaleParams.ReceivedCard != Total(sale))
+                {
+                    return (400, "Оплата не равна сумме чека");
+                }
+                Receipts.Add(sale);
+                var response = new SaleResponse { ReceiptSeq = ++_receiptSeq, TerminalId = "UC1", DateTime = DateTime.Now, FiscalSign = (_receiptSeq + body).GetHashCode().ToString("X8") };
+                return (200, JsonConvert.SerializeObject(response));
+            default:
+                return (409, "Смена не открыта");
         }
     }
 
-    public class Order : IOrder
-    {
-        public Guid Id { get; set; }
-        public int Number { get; set; }
-        public List<OrderLine> Products { get; set; } = new();
-        public List<OrderCompound> Compounds { get; set; } = new();
-        public List<Payment> Payments { get; set; }
-        public IReadOnlyList<IOrderRootItem> Items => Products.Concat<IOrderRootItem>(Compounds).ToList();
-        IReadOnlyList<IPaymentItem> IOrder.Payments => Payments;
-    }
-
-    public class DeliveryOrder : Order, IDeliveryOrder, IOrderType
-    {
-        public OrderServiceTypes OrderServiceType { get; set; }
-        public IOrderType OrderType => this;
-    }
-
-    public class OrderLine : IOrderProductItem, IProduct
-    {
-        public Guid Id { get; set; }
-        public string Name { get; set; }
-        public decimal Amount { get; set; }
-        public decimal Cost { get; set; }
-        public decimal ResultSum { get; set; }
-        public decimal? TaxPercent { get; set; }
-        public List<OrderLine> AssignedModifiers { get; set; } = new();
-        public IProduct Product => this;
-        IReadOnlyList<IOrderModifierItem> IOrderProductItem.AssignedModifiers => AssignedModifiers;
-    }
-
-    public class OrderCompound : IOrderCompoundItem
-    {
-        public decimal Amount { get; set; }
-        public OrderLine PrimaryComponent { get; set; }
-        public OrderLine SecondaryComponent { get; set; }
-        public List<OrderLine> CommonModifiers { get; set; }
-        IOrderCompoundItemComponent IOrderCompoundItem.PrimaryComponent => PrimaryComponent;
-        IOrderCompoundItemComponent IOrderCompoundItem.SecondaryComponent => SecondaryComponent;
-        IReadOnlyList<IOrderModifierItem> IOrderCompoundItem.CommonModifiers => CommonModifiers;
-    }
-
-    public class Payment : IPaymentItem, IPaymentType
-    {
-        public PaymentTypeKind Kind { get; set; }
-        public decimal Sum { get; set; }
-        public IPaymentType Type => this;
-    }
+    private static long Total(SaleRequest sale) => sale.SaleParams.Items.Sum(q => q.Price - q.Discount - q.Other);
 }

@@ -3,39 +3,38 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Ninject
+namespace Ninject;
+
+public interface IKernel
 {
-    public interface IKernel
+    BindingToSyntax<T> Bind<T>();
+    T Get<T>();
+}
+
+public class BindingToSyntax<T>
+{
+    private readonly StandardKernel _kernel;
+
+    internal BindingToSyntax(StandardKernel kernel) => _kernel = kernel;
+
+    public void To<TImplementation>() where TImplementation : T => ToMethod(() =>
     {
-        BindingToSyntax<T> Bind<T>();
-        T Get<T>();
-    }
+        var constructor = typeof(TImplementation).GetConstructors().Single();
+        return constructor.Invoke(constructor.GetParameters().Select(q => _kernel.Get(q.ParameterType)).ToArray());
+    });
 
-    public class BindingToSyntax<T>
-    {
-        private readonly StandardKernel _kernel;
+    public void ToConstant(T value) => ToMethod(() => value);
 
-        internal BindingToSyntax(StandardKernel kernel) => _kernel = kernel;
+    private void ToMethod(Func<object> create) => _kernel.Instances[typeof(T)] = new Lazy<object>(create);
+}
 
-        public void To<TImplementation>() where TImplementation : T => ToMethod(() =>
-        {
-            var constructor = typeof(TImplementation).GetConstructors().Single();
-            return constructor.Invoke(constructor.GetParameters().Select(q => _kernel.Get(q.ParameterType)).ToArray());
-        });
+public class StandardKernel : IKernel
+{
+    internal Dictionary<Type, Lazy<object>> Instances { get; } = new();
 
-        public void ToConstant(T value) => ToMethod(() => value);
+    public BindingToSyntax<T> Bind<T>() => new BindingToSyntax<T>(this);
 
-        private void ToMethod(Func<object> create) => _kernel.Instances[typeof(T)] = new Lazy<object>(create);
-    }
+    public T Get<T>() => (T)Get(typeof(T));
 
-    public class StandardKernel : IKernel
-    {
-        internal Dictionary<Type, Lazy<object>> Instances { get; } = new();
-
-        public BindingToSyntax<T> Bind<T>() => new BindingToSyntax<T>(this);
-
-        public T Get<T>() => (T)Get(typeof(T));
-
-        internal object Get(Type type) => Instances[type].Value;
-    }
+    internal object Get(Type type) => Instances[type].Value;
 }

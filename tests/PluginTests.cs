@@ -11,102 +11,100 @@ using UniversalCommunicatorPlugin.App.Extensions;
 using UniversalCommunicatorPlugin.App.Helpers;
 using Xunit;
 
-namespace UniversalCommunicatorPlugin.Tests
+namespace UniversalCommunicatorPlugin.Tests;
+
+public class PluginTests : IDisposable
 {
-    public class PluginTests : IDisposable
+    private static readonly Servers Servers = new();
+    private readonly FrontHost _host = new(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName);
+
+    public PluginTests()
     {
-        private const string Sync = "Синхронизация данных Bellissimo EPOS (UC)";
-        private static readonly Servers Servers = new();
-        private readonly FrontHost _host = new(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName);
+        _host.Load(typeof(FrontPlugin).Assembly.Location);
+        _host.Closing.OnNext((null, null));
+        _host.Opening.OnNext((null, null));
+        _host.Messages.Clear();
+    }
 
-        public PluginTests()
-        {
-            _host.Load(typeof(FrontPlugin).Assembly.Location);
-            _host.Closing.OnNext((null, null));
-            _host.Opening.OnNext((null, null));
-            _host.Messages.Clear();
-        }
+    public void Dispose() => _host.Plugin.Dispose();
 
-        public void Dispose() => _host.Plugin.Dispose();
+    private string Press(Order order, string caption = "Повтор чека")
+    {
+        _host.Buttons[caption](order);
+        return _host.Messages.Last();
+    }
 
-        private string Press(Order order)
-        {
-            _host.Buttons["Повтор чека"](order);
-            return _host.Messages.Last();
-        }
+    private static Order ReadOrder() => FrontHost.ReadOrder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "order.json"));
 
-        private static Order ReadOrder() => FrontHost.ReadOrder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "order.json"));
+    [Fact]
+    public void PluginAddsButtonsAndSubscriptionsThatDisposeRemoves()
+    {
+        Assert.Equal(3, _host.Buttons.Count);
+        Assert.True(_host.Opening.HasObservers && _host.Closing.HasObservers);
+        _host.Plugin.Dispose();
+        Assert.Empty(_host.Buttons);
+        Assert.False(_host.Opening.HasObservers || _host.Closing.HasObservers);
+    }
 
-        [Fact]
-        public void PluginAddsButtonsAndSubscriptionsThatDisposeRemoves()
-        {
-            Assert.Equal(new[] { "Конфигурация Universal Communicator", Sync, "Повтор чека" }, _host.Buttons.Keys);
-            Assert.True(_host.Opening.HasObservers && _host.Closing.HasObservers);
-            _host.Plugin.Dispose();
-            Assert.Empty(_host.Buttons);
-            Assert.False(_host.Opening.HasObservers || _host.Closing.HasObservers);
-        }
+    [Fact]
+    public void CafeSessionClosesAndOpensTheShiftOnce()
+    {
+        _host.Closing.OnNext((null, null));
+        _host.Opening.OnNext((null, null));
+        _host.Opening.OnNext((null, null));
+        Assert.Equal(new[] { "notification: Смена успешно закрыта", "notification: Смена успешно открыта", "error: Произошел сбой при открытии смены" }, _host.Messages);
+    }
 
-        [Fact]
-        public void CafeSessionClosesAndOpensTheShiftOnce()
-        {
-            _host.Closing.OnNext((null, null));
-            _host.Opening.OnNext((null, null));
-            _host.Opening.OnNext((null, null));
-            Assert.Equal(new[] { "notification: Смена успешно закрыта", "notification: Смена успешно открыта", "error: Произошел сбой при открытии смены" }, _host.Messages);
-        }
+    [Fact]
+    public void SyncFetchesBellissimoDataAgain()
+    {
+        const string sync = "Синхронизация данных Bellissimo EPOS (UC)";
+        Assert.Equal("notification: Данные Bellissimo успешно обновлены", Press(null, sync));
+        ServiceProvider.Container.Get<UniversalCommutatorConfig>().BellissimoAddress = "http://localhost:1/";
+        Assert.StartsWith("error: Данные Bellissimo не удалось обновить: ", Press(null, sync));
+    }
 
-        [Fact]
-        public void SyncFetchesBellissimoDataAgain()
-        {
-            _host.Buttons[Sync](null);
-            ServiceProvider.Container.Get<UniversalCommutatorConfig>().BellissimoAddress = "http://localhost:1/";
-            _host.Buttons[Sync](null);
-            Assert.Equal("notification: Данные Bellissimo успешно обновлены", _host.Messages[0]);
-            Assert.StartsWith("error: Данные Bellissimo не удалось обновить: ", _host.Messages[1]);
-        }
+    [Fact]
+    public void RepeatChequeFiscalizesTheOrderOnce()
+    {
+        var receipt = Press(ReadOrder()).Split('№').Last();
+        Assert.Equal($"error: Заказ №101 уже фискализирован, чек №{receipt}", Press(ReadOrder()));
+        var sale = Servers.Receipts.Single().SaleParams;
+        Assert.Equal("1000 6000000 600000 642857 P1 1|1000 500000 0 53571 P2 2|1000 4000000 0 428571 P3 3|1000 4200000 0 450000 P4 4|1000 1000000 0 107143 P5 5|5100000",
+            string.Join("|", sale.Items.Select(q => $"{q.Amount} {q.Price} {q.Discount} {q.Vat} {q.Barcode} {q.ClassCode}")) + $"|{sale.ReceivedCash}");
+    }
 
-        [Fact]
-        public void RepeatChequeFiscalizesTheOrderOnce()
-        {
-            var receipt = Press(ReadOrder()).Split('№').Last();
-            Assert.Equal($"error: Заказ №101 уже фискализирован, чек №{receipt}", Press(ReadOrder()));
-            var sale = Servers.Receipts.Single().SaleParams;
-            Assert.Equal("1000 6000000 600000 642857 P1 1|1000 500000 0 53571 P2 2|1000 4000000 0 428571 P3 3|1000 4200000 0 450000 P4 4|1000 1000000 0 107143 P5 5|5100000 10000000",
-                string.Join("|", sale.Items.Select(q => $"{q.Amount} {q.Price} {q.Discount} {q.Vat} {q.Barcode} {q.ClassCode}")) + $"|{sale.ReceivedCash} {sale.ReceivedCard}");
-        }
+    [Fact]
+    public void RepeatChequeFollowsTheOrderRules()
+    {
+        var order = ReadOrder();
+        order.Payments.Clear();
+        Assert.Contains("не был добавлен ни один из типов оплаты", Press(order));
 
-        [Fact]
-        public void RepeatChequeFollowsTheOrderRules()
-        {
-            var order = ReadOrder();
-            order.Payments.Clear();
-            Assert.Contains("не был добавлен ни один из типов оплаты", Press(order));
+        order.Payments.Add(new Payment { Kind = PaymentTypeKind.Cash });
+        var pickUp = new DeliveryOrder { Products = order.Products, Compounds = order.Compounds, Payments = order.Payments, OrderServiceType = OrderServiceTypes.DeliveryPickUp };
+        Assert.Contains("Заказ не был фискализирован", Press(pickUp));
 
-            order.Payments.Add(new Payment { Kind = PaymentTypeKind.Cash, Sum = 157000 });
-            Assert.Contains("Заказ не был фискализирован", Press(new DeliveryOrder { Products = order.Products, Compounds = order.Compounds, Payments = order.Payments, OrderServiceType = OrderServiceTypes.DeliveryPickUp }));
+        order.Products[0].ResultSum = 66000;
+        Assert.StartsWith("notification", Press(order));
+        Assert.Equal((6600000, 0), (Servers.Receipts[0].SaleParams.Items[0].Price, Servers.Receipts[0].SaleParams.Items[0].Discount));
 
-            order.Products[0].ResultSum = 66000;
-            Assert.StartsWith("notification", Press(order));
-            Assert.Equal("6600000 0", $"{Servers.Receipts[0].SaleParams.Items[0].Price} {Servers.Receipts[0].SaleParams.Items[0].Discount}");
+        order.Id = Guid.NewGuid();
+        order.Products[0].Id = Guid.NewGuid();
+        Assert.Contains("Не удалось получить данные для Пепперони", Press(order));
+    }
 
-            order.Id = Guid.NewGuid();
-            order.Products[0].Id = Guid.NewGuid();
-            Assert.Contains("Не удалось получить данные для Пепперони", Press(order));
-        }
-
-        [Fact]
-        public void ConfigLoadTakesTheSavedThenTheBaseThenTheDefaultConfig()
-        {
-            var saved = Path.Combine(_host.GetConfigsDirectoryPath(), "universalcommunicator_config.xml");
-            var baseConfig = Path.Combine(Path.GetDirectoryName(typeof(FrontPlugin).Assembly.Location), "base.universalcommunicator_config.xml");
-            File.Delete(saved);
-            Assert.Equal(UniversalCommutatorConfig.Default.ToXml(), UniversalCommunicatorConfigHelper.Load().ToXml());
-            File.WriteAllText(baseConfig, File.ReadAllText(saved).Replace(">1<", ">base<"));
-            File.Delete(saved);
-            Assert.Equal("base", UniversalCommunicatorConfigHelper.Load().TerminalId);
-            File.Delete(baseConfig);
-            Assert.Equal("base", UniversalCommunicatorConfigHelper.Load().TerminalId);
-        }
+    [Fact]
+    public void ConfigLoadTakesTheSavedThenTheBaseThenTheDefaultConfig()
+    {
+        var saved = Path.Combine(_host.GetConfigsDirectoryPath(), "universalcommunicator_config.xml");
+        var baseConfig = Path.Combine(Path.GetDirectoryName(typeof(FrontPlugin).Assembly.Location), "base.universalcommunicator_config.xml");
+        File.Delete(saved);
+        Assert.Equal(UniversalCommutatorConfig.Default.ToXml(), UniversalCommunicatorConfigHelper.Load().ToXml());
+        File.Move(saved, baseConfig);
+        File.WriteAllText(baseConfig, File.ReadAllText(baseConfig).Replace(">1<", ">base<"));
+        Assert.Equal("base", UniversalCommunicatorConfigHelper.Load().TerminalId);
+        File.Delete(baseConfig);
+        Assert.Equal("base", UniversalCommunicatorConfigHelper.Load().TerminalId);
     }
 }

@@ -5,53 +5,48 @@ using System.Net;
 using System.Text;
 using UniversalCommunicatorClientLibrary.Models;
 
-namespace UniversalCommunicatorClientLibrary
+namespace UniversalCommunicatorClientLibrary;
+
+public interface IUniversalCommunicatorClient
 {
-    public interface IUniversalCommunicatorClient
+    bool OpenZReport();
+    bool CloseZReport();
+    SaleResponse Sale(SaleRequest request);
+}
+
+public class UniversalCommunicatorClient : IUniversalCommunicatorClient
+{
+    private readonly UniversalCommutatorConfig _config;
+
+    public UniversalCommunicatorClient(UniversalCommutatorConfig config) => _config = config;
+
+    public bool OpenZReport() => TryPost("zreport/open");
+
+    public bool CloseZReport() => TryPost("zreport/close");
+
+    public SaleResponse Sale(SaleRequest request) => JsonConvert.DeserializeObject<SaleResponse>(Post("sale", JsonConvert.SerializeObject(request)));
+
+    private bool TryPost(string path)
     {
-        bool OpenZReport();
-        bool CloseZReport();
-        SaleResponse Sale(SaleRequest request);
+        try
+        {
+            return Post(path, "{}") != null;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
     }
 
-    public class UniversalCommunicatorClient : IUniversalCommunicatorClient
+    private string Post(string path, string json)
     {
-        private readonly UniversalCommutatorConfig _config;
-
-        public UniversalCommunicatorClient(UniversalCommutatorConfig config) => _config = config;
-
-        public bool OpenZReport() => TryPost("zreport/open");
-
-        public bool CloseZReport() => TryPost("zreport/close");
-
-        public SaleResponse Sale(SaleRequest request) => JsonConvert.DeserializeObject<SaleResponse>(Post("sale", JsonConvert.SerializeObject(request)));
-
-        private bool TryPost(string path)
+        try
         {
-            try
-            {
-                Post(path, "{}");
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return new WebClient { BaseAddress = _config.Address, Encoding = Encoding.UTF8 }.UploadString(path, json);
         }
-
-        private string Post(string path, string json)
+        catch (WebException e) when (e.Response != null)
         {
-            using (var client = new WebClient { BaseAddress = _config.Address, Encoding = Encoding.UTF8 })
-            {
-                try
-                {
-                    return client.UploadString(path, json);
-                }
-                catch (WebException e) when (e.Response != null)
-                {
-                    throw new InvalidOperationException(new StreamReader(e.Response.GetResponseStream()).ReadToEnd());
-                }
-            }
+            throw new InvalidOperationException(new StreamReader(e.Response.GetResponseStream()).ReadToEnd());
         }
     }
 }

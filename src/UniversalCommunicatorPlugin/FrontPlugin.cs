@@ -13,35 +13,34 @@ using UniversalCommunicatorPlugin.App;
 using UniversalCommunicatorPlugin.App.Handlers;
 using UniversalCommunicatorPlugin.App.Helpers;
 
-namespace UniversalCommunicatorPlugin
+namespace UniversalCommunicatorPlugin;
+
+public class FrontPlugin : IFrontPlugin
 {
-    public class FrontPlugin : IFrontPlugin
+    private readonly CompositeDisposable _disposables = new();
+
+    public FrontPlugin()
     {
-        private readonly CompositeDisposable _disposables = new();
+        var kernel = new StandardKernel();
+        kernel.Bind<UniversalCommutatorConfig>().ToConstant(UniversalCommunicatorConfigHelper.Load());
+        kernel.Bind<IAppCache>().ToConstant(new CachingService());
+        kernel.Bind<IBellissimoConfig>().To<BellissimoConfig>();
+        kernel.Bind<IMenuItemsClient>().To<MenuItemsClient>();
+        kernel.Bind<IOrganizationClient>().To<OrganizationClient>();
+        kernel.Bind<IUniversalCommunicatorClient>().To<UniversalCommunicatorClient>();
+        kernel.Bind<IOrderConverter>().To<OrderConverter>();
+        kernel.Bind<IFiscalDataService>().To<FiscalDataService>();
+        ServiceProvider.Container = kernel;
 
-        public FrontPlugin()
-        {
-            var kernel = new StandardKernel();
-            kernel.Bind<UniversalCommutatorConfig>().ToConstant(UniversalCommunicatorConfigHelper.Load());
-            kernel.Bind<IAppCache>().ToConstant(new CachingService());
-            kernel.Bind<IBellissimoConfig>().To<BellissimoConfig>();
-            kernel.Bind<IMenuItemsClient>().To<MenuItemsClient>();
-            kernel.Bind<IOrganizationClient>().To<OrganizationClient>();
-            kernel.Bind<IUniversalCommunicatorClient>().To<UniversalCommunicatorClient>();
-            kernel.Bind<IOrderConverter>().To<OrderConverter>();
-            kernel.Bind<IFiscalDataService>().To<FiscalDataService>();
-            ServiceProvider.Container = kernel;
-
-            var logger = new LoggerConfiguration()
-                .Enrich.FromLogContext()
-                .WriteTo.File(Path.Combine(PluginContext.IntegrationService.GetConfigsDirectoryPath(), "UniversalCommunicatorPlugin.log"))
-                .CreateLogger()
-                .DisposeWith(_disposables);
-            new CafeSessionHandler(_disposables, logger);
-            new ConfigurationButtonHandler(_disposables, logger);
-            new ManualSendSaleChequeHandler(_disposables, logger);
-        }
-
-        public void Dispose() => _disposables.Dispose();
+        var logger = new LoggerConfiguration()
+            .Enrich.FromLogContext()
+            .WriteTo.File(Path.Combine(PluginContext.IntegrationService.GetConfigsDirectoryPath(), "UniversalCommunicatorPlugin.log"))
+            .CreateLogger()
+            .DisposeWith(_disposables);
+        new CafeSessionHandler(_disposables, logger);
+        new ConfigurationButtonHandler(_disposables, logger);
+        new ManualSendSaleChequeHandler(_disposables, logger);
     }
+
+    public void Dispose() => _disposables.Dispose();
 }

@@ -1,29 +1,28 @@
 using System;
 using System.Collections.Generic;
 
-namespace Clients.Bellissimo.Models
+namespace Clients.Bellissimo.Models;
+
+public class ProductDto
 {
-    public class ProductDto
-    {
-        public Guid Id { get; set; }
-        public string PackageCode { get; set; }
-        public string Ikpu { get; set; }
-    }
+    public Guid Id;
+    public string PackageCode;
+    public string Ikpu;
+}
 
-    public class OrganizationDto
-    {
-        public string Inn { get; set; }
-        public string Name { get; set; }
-        public string Address { get; set; }
-        public List<FiscalTimeDto> DineInFiscalTimes { get; set; }
-        public List<FiscalTimeDto> DeliveryFiscalTimes { get; set; }
-        public List<FiscalTimeDto> PickUpFiscalTimes { get; set; }
-    }
+public class OrganizationDto
+{
+    public string Inn;
+    public string Name;
+    public string Address;
+    public List<FiscalTimeDto> DineInFiscalTimes;
+    public List<FiscalTimeDto> DeliveryFiscalTimes;
+    public List<FiscalTimeDto> PickUpFiscalTimes;
+}
 
-    public class FiscalTimeDto
-    {
-        public DayOfWeek Day { get; set; }
-        public TimeSpan From { get; set; }
-        public TimeSpan To { get; set; }
-    }
+public class FiscalTimeDto
+{
+    public DayOfWeek Day;
+    public TimeSpan From;
+    public TimeSpan To;
 }

@@ -1,16 +1,15 @@
-namespace UniversalCommunicatorClientLibrary.Models
-{
-    public class UniversalCommutatorConfig
-    {
-        public string Address { get; set; }
-        public string BellissimoAddress { get; set; }
-        public string TerminalId { get; set; }
+namespace UniversalCommunicatorClientLibrary.Models;
 
-        public static UniversalCommutatorConfig Default => new()
-        {
-            Address = "http://localhost:5010/",
-            BellissimoAddress = "http://localhost:5011/",
-            TerminalId = "1"
-        };
-    }
+public class UniversalCommutatorConfig
+{
+    public string Address;
+    public string BellissimoAddress;
+    public string TerminalId;
+
+    public static UniversalCommutatorConfig Default => new()
+    {
+        Address = "http://localhost:5010/",
+        BellissimoAddress = "http://localhost:5011/",
+        TerminalId = "1"
+    };
 }

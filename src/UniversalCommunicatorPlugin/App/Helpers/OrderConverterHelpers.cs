@@ -6,38 +6,33 @@ using System.Collections.Generic;
 using System.Linq;
 using UniversalCommunicatorClientLibrary.Models;
 
-namespace UniversalCommunicatorPlugin.App.Helpers
+namespace UniversalCommunicatorPlugin.App.Helpers;
+
+internal interface IOrderConverter
 {
-    internal interface IOrderConverter
-    {
-        SaleRequest GetSaleRequest(ref IOrder order, bool isForce = false);
-    }
+    SaleRequest GetSaleRequest(ref IOrder order, bool isForce = false);
+}
 
-    internal class BellissimoConfig : IBellissimoConfig
-    {
-        private readonly UniversalCommutatorConfig _config;
+internal class BellissimoConfig : IBellissimoConfig
+{
+    private readonly UniversalCommutatorConfig _config;
 
-        public BellissimoConfig(UniversalCommutatorConfig config) => _config = config;
+    public BellissimoConfig(UniversalCommutatorConfig config) => _config = config;
 
-        public string Address => _config.BellissimoAddress;
-        public string TerminalId => _config.TerminalId;
-    }
+    public string Address => _config.BellissimoAddress;
+    public string TerminalId => _config.TerminalId;
+}
 
-    internal static class DecimalExtensions
-    {
-        public static long TryToUInt32Parse(this decimal value) => (long)Math.Round(value, MidpointRounding.AwayFromZero);
+internal static class DecimalExtensions
+{
+    public static long TryToUInt32Parse(this decimal value) => (long)Math.Round(value, MidpointRounding.AwayFromZero);
 
-        public static long TryToUInt32Parse(this decimal? value) => (value ?? 0).TryToUInt32Parse();
+    public static long TryToUInt32Parse(this decimal? value) => (value ?? 0).TryToUInt32Parse();
 
-        public static decimal GetVatSumm(this long price, long vatPercent) => price * vatPercent / (100m + vatPercent);
-    }
+    public static decimal GetVatSumm(this long price, long vatPercent) => price * vatPercent / (100m + vatPercent);
+}
 
-    internal static class BellissimoAcceptFiscalDayHelper
-    {
-        public static bool AcceptFiscalChequeToday(IEnumerable<FiscalTimeDto> times)
-        {
-            var now = DateTime.Now;
-            return times.Any(q => q.Day == now.DayOfWeek && q.From <= now.TimeOfDay && now.TimeOfDay <= q.To);
-        }
-    }
+internal static class BellissimoAcceptFiscalDayHelper
+{
+    public static bool AcceptFiscalChequeToday(IEnumerable<FiscalTimeDto> times) => times.Any(q => q.Day == DateTime.Now.DayOfWeek && q.From <= DateTime.Now.TimeOfDay && DateTime.Now.TimeOfDay <= q.To);
 }

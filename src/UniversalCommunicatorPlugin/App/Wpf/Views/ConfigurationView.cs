@@ -5,33 +5,32 @@ using System.Windows.Controls;
 using UniversalCommunicatorClientLibrary.Models;
 using UniversalCommunicatorPlugin.App.Helpers;
 
-namespace UniversalCommunicatorPlugin.App.Wpf.Views
+namespace UniversalCommunicatorPlugin.App.Wpf.Views;
+
+internal class ConfigurationView : Window
 {
-    internal class ConfigurationView : Window
+    public static ConfigurationView Generator(IViewManager viewManager)
     {
-        public static ConfigurationView Generator(IViewManager viewManager)
+        var config = PluginContext.Container.Get<UniversalCommutatorConfig>();
+        var address = new TextBox { Text = config.Address };
+        var bellissimoAddress = new TextBox { Text = config.BellissimoAddress };
+        var terminalId = new TextBox { Text = config.TerminalId };
+        var save = new Button { Content = "Сохранить" };
+        var view = new ConfigurationView
         {
-            var config = PluginContext.Container.Get<UniversalCommutatorConfig>();
-            var address = new TextBox { Text = config.Address };
-            var bellissimoAddress = new TextBox { Text = config.BellissimoAddress };
-            var terminalId = new TextBox { Text = config.TerminalId };
-            var save = new Button { Content = "Сохранить" };
-            var view = new ConfigurationView
-            {
-                Title = "Конфигурация Universal Communicator",
-                Width = 400,
-                SizeToContent = SizeToContent.Height,
-                Content = new StackPanel { Children = { new Label { Content = "Адрес UC" }, address, new Label { Content = "Адрес Bellissimo" }, bellissimoAddress, new Label { Content = "Терминал" }, terminalId, save } }
-            };
-            save.Click += (sender, e) =>
-            {
-                config.Address = address.Text;
-                config.BellissimoAddress = bellissimoAddress.Text;
-                config.TerminalId = terminalId.Text;
-                UniversalCommunicatorConfigHelper.Save(config);
-                view.Close();
-            };
-            return view;
-        }
+            Title = "Конфигурация Universal Communicator",
+            Width = 400,
+            SizeToContent = SizeToContent.Height,
+            Content = new StackPanel { Children = { new Label { Content = "Адрес UC" }, address, new Label { Content = "Адрес Bellissimo" }, bellissimoAddress, new Label { Content = "Терминал" }, terminalId, save } }
+        };
+        save.Click += (sender, e) =>
+        {
+            config.Address = address.Text;
+            config.BellissimoAddress = bellissimoAddress.Text;
+            config.TerminalId = terminalId.Text;
+            UniversalCommunicatorConfigHelper.Save(config);
+            view.Close();
+        };
+        return view;
     }
 }
