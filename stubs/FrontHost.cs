@@ -1,6 +1,5 @@
-// Stand-ins for iikoFront, the host program that loads the plug-in (its orders are read from JSON files), and for the two
-// servers that the plug-in calls on one HttpListener: the Universal Communicator service (the fiscal module's server:
-// it keeps the shift and its receipts) and the Bellissimo EPOS service (it answers from bellissimo.json).
+// Stand-ins for iikoFront (the host; orders come from JSON files) and, on one HttpListener, for the Universal Communicator
+// service (it keeps the shift and its receipts) and the Bellissimo EPOS service (it answers from bellissimo.json).
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Resto.Front.Api;
@@ -75,28 +74,20 @@ public class FrontHost : IOperationService, INotificationService, IIntegrationSe
     private static void Main(string[] args)
     {
         new Servers();
-        var host = new FrontHost(Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "configs")).FullName);
+        var host = new FrontHost(Directory.CreateDirectory("configs").FullName);
         host.Load(args[0]);
-        string command;
-        while ((command = Console.ReadLine()) != null)
+        for (string command; (command = Console.ReadLine()) != null;)
         {
             var words = command.Split(new[] { ' ' }, 3);
             try
             {
-                switch (words[0])
+                if (command == "open" || command == "close")
                 {
-                    case "open":
-                        host.Opening.OnNext((null, null));
-                        break;
-                    case "close":
-                        host.Closing.OnNext((null, null));
-                        break;
-                    case "menu":
-                        host.Buttons[command.Substring(5)](null);
-                        break;
-                    case "order":
-                        host.Buttons[words[2]](ReadOrder(words[1]));
-                        break;
+                    (command == "open" ? host.Opening : host.Closing).OnNext((null, null));
+                }
+                else
+                {
+                    host.Buttons[words[0] == "order" ? words[2] : command.Substring(5)](words[0] == "order" ? ReadOrder(words[1]) : null);
                 }
             }
             catch (Exception e)
@@ -158,7 +149,6 @@ public class Payment : IPaymentItem, IPaymentType
 
 public class Servers
 {
-    private bool _shiftOpen;
     private long _receiptSeq;
 
     public Servers()
@@ -179,7 +169,7 @@ public class Servers
         });
     }
 
-    public List<SaleRequest> Receipts { get; } = new();
+    public List<SaleRequest> Receipts { get; private set; }
 
     private (int, string) Answer(HttpListenerRequest request, string body)
     {
@@ -187,19 +177,19 @@ public class Servers
         {
             case "/menu":
             case "/organization":
-                var data = JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bellissimo.json")));
+                var data = JObject.Parse(File.ReadAllText("bellissimo.json"));
                 var answer = request.QueryString["terminalId"] == null ? data["menu"] : data["organizations"][request.QueryString["terminalId"]];
                 return answer == null ? (404, "Терминал не найден") : (200, answer.ToString());
-            case "/zreport/open" when _shiftOpen:
+            case "/zreport/open" when Receipts != null:
                 return (409, "Смена уже открыта");
             case "/zreport/open":
-                _shiftOpen = true;
-                Receipts.Clear();
+                Receipts = new();
                 return (200, "{}");
-            case "/zreport/close" when _shiftOpen:
-                _shiftOpen = false;
-                return (200, JsonConvert.SerializeObject(new { ReceiptCount = Receipts.Count, Total = Receipts.Sum(Total) }));
-            case "/sale" when _shiftOpen:
+            case "/zreport/close" when Receipts != null:
+                var shift = JsonConvert.SerializeObject(new { ReceiptCount = Receipts.Count, Total = Receipts.Sum(Total) });
+                Receipts = null;
+                return (200, shift);
+            case "/sale" when Receipts != null:
                 var sale = JsonConvert.DeserializeObject<SaleRequest>(body);
                 if (sale.SaleParams.ReceivedCash + sale.SaleParams.ReceivedCard != Total(sale))
                 {

@@ -17,11 +17,7 @@ public class BindingToSyntax<T>
 
     internal BindingToSyntax(StandardKernel kernel) => _kernel = kernel;
 
-    public void To<TImplementation>() where TImplementation : T => ToMethod(() =>
-    {
-        var constructor = typeof(TImplementation).GetConstructors().Single();
-        return constructor.Invoke(constructor.GetParameters().Select(q => _kernel.Get(q.ParameterType)).ToArray());
-    });
+    public void To<TImplementation>() where TImplementation : T => ToMethod(() => typeof(TImplementation).GetConstructors().Single().Invoke(typeof(TImplementation).GetConstructors().Single().GetParameters().Select(q => _kernel.Get(q.ParameterType)).ToArray()));
 
     public void ToConstant(T value) => ToMethod(() => value);
 

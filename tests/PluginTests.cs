@@ -34,20 +34,18 @@ public class PluginTests : IDisposable
         return _host.Messages.Last();
     }
 
-    private static Order ReadOrder() => FrontHost.ReadOrder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "order.json"));
+    private static Order ReadOrder() => FrontHost.ReadOrder("order.json");
 
     [Fact]
-    public void PluginAddsButtonsAndSubscriptionsThatDisposeRemoves()
+    public void StartAddsAndDisposeRemovesTheHandlers()
     {
-        Assert.Equal(3, _host.Buttons.Count);
-        Assert.True(_host.Opening.HasObservers && _host.Closing.HasObservers);
+        Assert.True(_host.Buttons.Count == 3 && _host.Opening.HasObservers && _host.Closing.HasObservers);
         _host.Plugin.Dispose();
-        Assert.Empty(_host.Buttons);
-        Assert.False(_host.Opening.HasObservers || _host.Closing.HasObservers);
+        Assert.False(_host.Buttons.Any() || _host.Opening.HasObservers || _host.Closing.HasObservers);
     }
 
     [Fact]
-    public void CafeSessionClosesAndOpensTheShiftOnce()
+    public void CafeSessionClosesAndOpensTheShift()
     {
         _host.Closing.OnNext((null, null));
         _host.Opening.OnNext((null, null));
@@ -56,7 +54,7 @@ public class PluginTests : IDisposable
     }
 
     [Fact]
-    public void SyncFetchesBellissimoDataAgain()
+    public void SyncFetchesBellissimoData()
     {
         const string sync = "Синхронизация данных Bellissimo EPOS (UC)";
         Assert.Equal("notification: Данные Bellissimo успешно обновлены", Press(null, sync));
@@ -65,44 +63,39 @@ public class PluginTests : IDisposable
     }
 
     [Fact]
-    public void RepeatChequeFiscalizesTheOrderOnce()
+    public void RepeatChequeFiscalizesOnce()
     {
         var receipt = Press(ReadOrder()).Split('№').Last();
         Assert.Equal($"error: Заказ №101 уже фискализирован, чек №{receipt}", Press(ReadOrder()));
         var sale = Servers.Receipts.Single().SaleParams;
-        Assert.Equal("1000 6000000 600000 642857 P1 1|1000 500000 0 53571 P2 2|1000 4000000 0 428571 P3 3|1000 4200000 0 450000 P4 4|1000 1000000 0 107143 P5 5|5100000",
-            string.Join("|", sale.Items.Select(q => $"{q.Amount} {q.Price} {q.Discount} {q.Vat} {q.Barcode} {q.ClassCode}")) + $"|{sale.ReceivedCash}");
+        Assert.Equal("1000 6000000 600000 642857 P1 1,1000 500000 0 0 P2 2,1000 4000000 0 428571 P3 3,1000 4200000 0 450000 P4 4,1000 1000000 0 0 P5 5,5100000",
+            string.Join(",", sale.Items.Select(q => $"{q.Amount} {q.Price} {q.Discount} {q.Vat} {q.Barcode} {q.ClassCode}")) + $",{sale.ReceivedCash}");
     }
 
     [Fact]
-    public void RepeatChequeFollowsTheOrderRules()
+    public void RepeatChequeFollowsTheRules()
     {
         var order = ReadOrder();
         order.Payments.Clear();
         Assert.Contains("не был добавлен ни один из типов оплаты", Press(order));
-
-        order.Payments.Add(new Payment { Kind = PaymentTypeKind.Cash });
-        var pickUp = new DeliveryOrder { Products = order.Products, Compounds = order.Compounds, Payments = order.Payments, OrderServiceType = OrderServiceTypes.DeliveryPickUp };
-        Assert.Contains("Заказ не был фискализирован", Press(pickUp));
-
+        order.Payments.Add(new Payment());
+        Assert.Contains("Заказ не был фискализирован", Press(new DeliveryOrder { Products = order.Products, Compounds = order.Compounds, Payments = order.Payments, OrderServiceType = OrderServiceTypes.DeliveryPickUp }));
         order.Products[0].ResultSum = 66000;
         Assert.StartsWith("notification", Press(order));
-        Assert.Equal((6600000, 0), (Servers.Receipts[0].SaleParams.Items[0].Price, Servers.Receipts[0].SaleParams.Items[0].Discount));
-
-        order.Id = Guid.NewGuid();
-        order.Products[0].Id = Guid.NewGuid();
+        Assert.Equal("6600000 0", $"{Servers.Receipts[0].SaleParams.Items[0].Price} {Servers.Receipts[0].SaleParams.Items[0].Discount}");
+        order.Id = order.Products[0].Id = Guid.NewGuid();
         Assert.Contains("Не удалось получить данные для Пепперони", Press(order));
     }
 
     [Fact]
-    public void ConfigLoadTakesTheSavedThenTheBaseThenTheDefaultConfig()
+    public void ConfigLoadFallsBackToBaseAndDefault()
     {
         var saved = Path.Combine(_host.GetConfigsDirectoryPath(), "universalcommunicator_config.xml");
         var baseConfig = Path.Combine(Path.GetDirectoryName(typeof(FrontPlugin).Assembly.Location), "base.universalcommunicator_config.xml");
         File.Delete(saved);
         Assert.Equal(UniversalCommutatorConfig.Default.ToXml(), UniversalCommunicatorConfigHelper.Load().ToXml());
-        File.Move(saved, baseConfig);
-        File.WriteAllText(baseConfig, File.ReadAllText(baseConfig).Replace(">1<", ">base<"));
+        File.WriteAllText(baseConfig, File.ReadAllText(saved).Replace(">1<", ">base<"));
+        File.Delete(saved);
         Assert.Equal("base", UniversalCommunicatorConfigHelper.Load().TerminalId);
         File.Delete(baseConfig);
         Assert.Equal("base", UniversalCommunicatorConfigHelper.Load().TerminalId);

@@ -25,8 +25,8 @@ public class FrontPlugin : IFrontPlugin
         kernel.Bind<UniversalCommutatorConfig>().ToConstant(UniversalCommunicatorConfigHelper.Load());
         kernel.Bind<IAppCache>().ToConstant(new CachingService());
         kernel.Bind<IBellissimoConfig>().To<BellissimoConfig>();
-        kernel.Bind<IMenuItemsClient>().To<MenuItemsClient>();
-        kernel.Bind<IOrganizationClient>().To<OrganizationClient>();
+        kernel.Bind<IMenuItemsClient>().To<BellissimoClient>();
+        kernel.Bind<IOrganizationClient>().To<BellissimoClient>();
         kernel.Bind<IUniversalCommunicatorClient>().To<UniversalCommunicatorClient>();
         kernel.Bind<IOrderConverter>().To<OrderConverter>();
         kernel.Bind<IFiscalDataService>().To<FiscalDataService>();

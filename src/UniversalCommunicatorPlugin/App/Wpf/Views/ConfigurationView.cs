@@ -21,7 +21,7 @@ internal class ConfigurationView : Window
             Title = "Конфигурация Universal Communicator",
             Width = 400,
             SizeToContent = SizeToContent.Height,
-            Content = new StackPanel { Children = { new Label { Content = "Адрес UC" }, address, new Label { Content = "Адрес Bellissimo" }, bellissimoAddress, new Label { Content = "Терминал" }, terminalId, save } }
+            Content = new StackPanel { Children = { address, bellissimoAddress, terminalId, save } }
         };
         save.Click += (sender, e) =>
         {

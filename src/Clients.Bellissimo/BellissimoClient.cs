@@ -10,36 +10,20 @@ using System.Text;
 
 namespace Clients.Bellissimo;
 
-public abstract class BellissimoClient
+public class BellissimoClient : IMenuItemsClient, IOrganizationClient
 {
-    protected readonly IAppCache _cache;
-    protected readonly IBellissimoConfig _config;
+    private readonly IAppCache _cache;
+    private readonly IBellissimoConfig _config;
 
-    protected BellissimoClient(IAppCache cache, IBellissimoConfig config)
+    public BellissimoClient(IAppCache cache, IBellissimoConfig config)
     {
         _cache = cache;
         _config = config;
     }
 
-    protected T Download<T>(string path) => JsonConvert.DeserializeObject<T>(new WebClient { BaseAddress = _config.Address, Encoding = Encoding.UTF8 }.DownloadString(path));
-}
-
-public class MenuItemsClient : BellissimoClient, IMenuItemsClient
-{
-    public MenuItemsClient(IAppCache cache, IBellissimoConfig config) : base(cache, config)
-    {
-    }
-
     public List<ProductDto> GetMenuItems() => _cache.GetOrAdd(nameof(BellissimoCacheKeys.BellissimoMenu), () => Download<List<ProductDto>>("menu"));
 
     public ProductDto GetProduct(Guid productId) => GetMenuItems().FirstOrDefault(q => q.Id == productId);
-}
-
-public class OrganizationClient : BellissimoClient, IOrganizationClient
-{
-    public OrganizationClient(IAppCache cache, IBellissimoConfig config) : base(cache, config)
-    {
-    }
 
     public OrganizationDto GetOrganization() => _cache.GetOrAdd(nameof(BellissimoCacheKeys.BellissimoOrganization), () =>
     {
@@ -52,4 +36,6 @@ public class OrganizationClient : BellissimoClient, IOrganizationClient
             return null;
         }
     });
+
+    private T Download<T>(string path) => JsonConvert.DeserializeObject<T>(new WebClient { BaseAddress = _config.Address, Encoding = Encoding.UTF8 }.DownloadString(path));
 }

@@ -1,8 +1,10 @@
 using Clients.Bellissimo.Interfaces;
 using Clients.Bellissimo.Models;
+using Newtonsoft.Json;
 using Resto.Front.Api.Data.Orders;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UniversalCommunicatorClientLibrary.Models;
 
@@ -35,4 +37,19 @@ internal static class DecimalExtensions
 internal static class BellissimoAcceptFiscalDayHelper
 {
     public static bool AcceptFiscalChequeToday(IEnumerable<FiscalTimeDto> times) => times.Any(q => q.Day == DateTime.Now.DayOfWeek && q.From <= DateTime.Now.TimeOfDay && DateTime.Now.TimeOfDay <= q.To);
+}
+
+internal interface IFiscalDataService
+{
+    SaleResponse Get(Guid orderId);
+    void Save(Guid orderId, SaleResponse fiscalData);
+}
+
+internal class FiscalDataService : IFiscalDataService
+{
+    public SaleResponse Get(Guid orderId) => File.Exists(GetPath(orderId)) ? JsonConvert.DeserializeObject<SaleResponse>(File.ReadAllText(GetPath(orderId))) : null;
+
+    public void Save(Guid orderId, SaleResponse fiscalData) => File.WriteAllText(GetPath(orderId), JsonConvert.SerializeObject(fiscalData));
+
+    private static string GetPath(Guid orderId) => Path.Combine(PluginContext.IntegrationService.GetConfigsDirectoryPath(), $"fiscal_{orderId}.json");
 }
