@@ -1,5 +1,5 @@
-// Stand-ins for iikoFront (the host; orders come from JSON files) and, on one HttpListener, for the Universal Communicator
-// service (it keeps the shift and its receipts) and the Bellissimo EPOS service (it answers from bellissimo.json).
+// Stand-ins for iikoFront (the host; orders come from JSON files) and, on one HttpListener, the Universal Communicator
+// service (it keeps the shift and its receipts) and the Bellissimo EPOS service (its answers are in bellissimo.json).
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Resto.Front.Api;
@@ -103,8 +103,8 @@ public class Order : IOrder
 {
     public Guid Id { get; set; }
     public int Number { get; set; }
-    public List<OrderLine> Products { get; set; } = new();
-    public List<OrderCompound> Compounds { get; set; } = new();
+    public List<OrderLine> Products { get; set; }
+    public List<OrderCompound> Compounds { get; set; }
     public List<Payment> Payments { get; set; }
     public IReadOnlyList<IOrderRootItem> Items => Products.Concat<IOrderRootItem>(Compounds).ToList();
     IReadOnlyList<IPaymentItem> IOrder.Payments => Payments;
@@ -177,9 +177,8 @@ public class Servers
         {
             case "/menu":
             case "/organization":
-                var data = JObject.Parse(File.ReadAllText("bellissimo.json"));
-                var answer = request.QueryString["terminalId"] == null ? data["menu"] : data["organizations"][request.QueryString["terminalId"]];
-                return answer == null ? (404, "Терминал не найден") : (200, answer.ToString());
+                var answer = JObject.Parse(File.ReadAllText("bellissimo.json"))[request.Url.PathAndQuery.Substring(1)];
+                return answer == null ? (404, "") : (200, answer.ToString());
             case "/zreport/open" when Receipts != null:
                 return (409, "Смена уже открыта");
             case "/zreport/open":
@@ -196,7 +195,7 @@ public class Servers
                     return (400, "Оплата не равна сумме чека");
                 }
                 Receipts.Add(sale);
-                var response = new SaleResponse { ReceiptSeq = ++_receiptSeq, TerminalId = "UC1", DateTime = DateTime.Now, FiscalSign = (_receiptSeq + body).GetHashCode().ToString("X8") };
+                var response = new SaleResponse { ReceiptSeq = ++_receiptSeq, TerminalId = "UC1", DateTime = DateTime.Now, FiscalSign = body.GetHashCode().ToString("X8") };
                 return (200, JsonConvert.SerializeObject(response));
             default:
                 return (409, "Смена не открыта");

@@ -1,4 +1,4 @@
-// Stand-in for Ninject, which NuGet does not serve: a small working container with the members that the plug-in calls.
+// Stand-in for Ninject (not served here): a small working container with the members that the plug-in calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +17,11 @@ public class BindingToSyntax<T>
 
     internal BindingToSyntax(StandardKernel kernel) => _kernel = kernel;
 
-    public void To<TImplementation>() where TImplementation : T => ToMethod(() => typeof(TImplementation).GetConstructors().Single().Invoke(typeof(TImplementation).GetConstructors().Single().GetParameters().Select(q => _kernel.Get(q.ParameterType)).ToArray()));
+    public void To<TImplementation>() where TImplementation : T => ToMethod(() =>
+    {
+        var constructor = typeof(TImplementation).GetConstructors().Single();
+        return constructor.Invoke(constructor.GetParameters().Select(q => _kernel.Instances[q.ParameterType].Value).ToArray());
+    });
 
     public void ToConstant(T value) => ToMethod(() => value);
 
@@ -30,7 +34,5 @@ public class StandardKernel : IKernel
 
     public BindingToSyntax<T> Bind<T>() => new BindingToSyntax<T>(this);
 
-    public T Get<T>() => (T)Get(typeof(T));
-
-    internal object Get(Type type) => Instances[type].Value;
+    public T Get<T>() => (T)Instances[typeof(T)].Value;
 }

@@ -1,4 +1,4 @@
-// Stand-in for iikoFront's plug-in API (Resto.Front.Api): the types and members that the plug-in uses.
+// Stand-in for iikoFront's plug-in API (Resto.Front.Api): the members that the plug-in uses.
 using Resto.Front.Api.Data.Orders;
 using Resto.Front.Api.Data.Organization;
 using Resto.Front.Api.Data.Payments;
@@ -14,9 +14,9 @@ namespace Resto.Front.Api
 
     public static class PluginContext
     {
-        public static IOperationService Operations { get; set; }
-        public static INotificationService Notifications { get; set; }
-        public static IIntegrationService Integration { get; set; }
+        public static IOperationService Operations;
+        public static INotificationService Notifications;
+        public static IIntegrationService Integration;
     }
 
     public interface IOperationService

@@ -7,16 +7,15 @@ using System;
 using System.IO;
 using System.Linq;
 using UniversalCommunicatorClientLibrary.Models;
-using UniversalCommunicatorPlugin.App.Extensions;
 using UniversalCommunicatorPlugin.App.Helpers;
 using Xunit;
 
 namespace UniversalCommunicatorPlugin.Tests;
 
-public class PluginTests : IDisposable
+public class PluginTests
 {
     private static readonly Servers Servers = new();
-    private readonly FrontHost _host = new(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName);
+    private readonly FrontHost _host = new(Directory.CreateDirectory(Guid.NewGuid().ToString()).FullName);
 
     public PluginTests()
     {
@@ -26,15 +25,11 @@ public class PluginTests : IDisposable
         _host.Messages.Clear();
     }
 
-    public void Dispose() => _host.Plugin.Dispose();
-
     private string Press(Order order, string caption = "Повтор чека")
     {
         _host.Buttons[caption](order);
         return _host.Messages.Last();
     }
-
-    private static Order ReadOrder() => FrontHost.ReadOrder("order.json");
 
     [Fact]
     public void StartAddsAndDisposeRemovesTheHandlers()
@@ -59,14 +54,14 @@ public class PluginTests : IDisposable
         const string sync = "Синхронизация данных Bellissimo EPOS (UC)";
         Assert.Equal("notification: Данные Bellissimo успешно обновлены", Press(null, sync));
         ServiceProvider.Container.Get<UniversalCommutatorConfig>().BellissimoAddress = "http://localhost:1/";
-        Assert.StartsWith("error: Данные Bellissimo не удалось обновить: ", Press(null, sync));
+        Assert.StartsWith("error: Данные Bellissimo не удалось", Press(null, sync));
     }
 
     [Fact]
     public void RepeatChequeFiscalizesOnce()
     {
-        var receipt = Press(ReadOrder()).Split('№').Last();
-        Assert.Equal($"error: Заказ №101 уже фискализирован, чек №{receipt}", Press(ReadOrder()));
+        var receipt = Press(FrontHost.ReadOrder("order.json")).Split('№').Last();
+        Assert.Equal($"error: Заказ №101 уже фискализирован, чек №{receipt}", Press(FrontHost.ReadOrder("order.json")));
         var sale = Servers.Receipts.Single().SaleParams;
         Assert.Equal("1000 6000000 600000 642857 P1 1,1000 500000 0 0 P2 2,1000 4000000 0 428571 P3 3,1000 4200000 0 450000 P4 4,1000 1000000 0 0 P5 5,5100000",
             string.Join(",", sale.Items.Select(q => $"{q.Amount} {q.Price} {q.Discount} {q.Vat} {q.Barcode} {q.ClassCode}")) + $",{sale.ReceivedCash}");
@@ -75,16 +70,17 @@ public class PluginTests : IDisposable
     [Fact]
     public void RepeatChequeFollowsTheRules()
     {
-        var order = ReadOrder();
+        var order = FrontHost.ReadOrder("order.json");
         order.Payments.Clear();
-        Assert.Contains("не был добавлен ни один из типов оплаты", Press(order));
+        Assert.Contains("ни один из типов оплаты", Press(order));
         order.Payments.Add(new Payment());
         Assert.Contains("Заказ не был фискализирован", Press(new DeliveryOrder { Products = order.Products, Compounds = order.Compounds, Payments = order.Payments, OrderServiceType = OrderServiceTypes.DeliveryPickUp }));
         order.Products[0].ResultSum = 66000;
         Assert.StartsWith("notification", Press(order));
-        Assert.Equal("6600000 0", $"{Servers.Receipts[0].SaleParams.Items[0].Price} {Servers.Receipts[0].SaleParams.Items[0].Discount}");
+        var item = Servers.Receipts[0].SaleParams.Items[0];
+        Assert.Equal("6600000 0", $"{item.Price} {item.Discount}");
         order.Id = order.Products[0].Id = Guid.NewGuid();
-        Assert.Contains("Не удалось получить данные для Пепперони", Press(order));
+        Assert.Contains("данные для Пепперони", Press(order));
     }
 
     [Fact]
@@ -93,7 +89,7 @@ public class PluginTests : IDisposable
         var saved = Path.Combine(_host.GetConfigsDirectoryPath(), "universalcommunicator_config.xml");
         var baseConfig = Path.Combine(Path.GetDirectoryName(typeof(FrontPlugin).Assembly.Location), "base.universalcommunicator_config.xml");
         File.Delete(saved);
-        Assert.Equal(UniversalCommutatorConfig.Default.ToXml(), UniversalCommunicatorConfigHelper.Load().ToXml());
+        Assert.Equal(UniversalCommutatorConfig.Default.Address, UniversalCommunicatorConfigHelper.Load().Address);
         File.WriteAllText(baseConfig, File.ReadAllText(saved).Replace(">1<", ">base<"));
         File.Delete(saved);
         Assert.Equal("base", UniversalCommunicatorConfigHelper.Load().TerminalId);

@@ -32,7 +32,7 @@ public class UniversalCommunicatorClient : IUniversalCommunicatorClient
         {
             return Post(path, "{}") != null;
         }
-        catch (Exception)
+        catch
         {
             return false;
         }

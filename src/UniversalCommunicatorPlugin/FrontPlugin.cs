@@ -35,8 +35,8 @@ public class FrontPlugin : IFrontPlugin
         var logger = new LoggerConfiguration()
             .Enrich.FromLogContext()
             .WriteTo.File(Path.Combine(PluginContext.IntegrationService.GetConfigsDirectoryPath(), "UniversalCommunicatorPlugin.log"))
-            .CreateLogger()
-            .DisposeWith(_disposables);
+            .CreateLogger();
+        logger.DisposeWith(_disposables);
         new CafeSessionHandler(_disposables, logger);
         new ConfigurationButtonHandler(_disposables, logger);
         new ManualSendSaleChequeHandler(_disposables, logger);

@@ -5,9 +5,5 @@ namespace UniversalCommunicatorPlugin.App;
 
 internal static class DisposableExtensions
 {
-    public static T DisposeWith<T>(this T disposable, CompositeDisposable disposables) where T : IDisposable
-    {
-        disposables.Add(disposable);
-        return disposable;
-    }
+    public static void DisposeWith(this IDisposable disposable, CompositeDisposable disposables) => disposables.Add(disposable);
 }

@@ -19,8 +19,7 @@ internal class ConfigurationView : Window
         var view = new ConfigurationView
         {
             Title = "Конфигурация Universal Communicator",
-            Width = 400,
-            SizeToContent = SizeToContent.Height,
+            SizeToContent = SizeToContent.WidthAndHeight,
             Content = new StackPanel { Children = { address, bellissimoAddress, terminalId, save } }
         };
         save.Click += (sender, e) =>
