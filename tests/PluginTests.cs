@@ -73,7 +73,7 @@ public class PluginTests
         var order = FrontHost.ReadOrder("order.json");
         order.Payments.Clear();
         Assert.Contains("ни один из типов оплаты", Press(order));
-        order.Payments.Add(new Payment());
+        order.Payments.Add(new Payment { Kind = PaymentTypeKind.Cash });
         Assert.Contains("Заказ не был фискализирован", Press(new DeliveryOrder { Products = order.Products, Compounds = order.Compounds, Payments = order.Payments, OrderServiceType = OrderServiceTypes.DeliveryPickUp }));
         order.Products[0].ResultSum = 66000;
         Assert.StartsWith("notification", Press(order));
