@@ -76,6 +76,8 @@ public class PluginTests
         order.Payments.Add(new Payment { Kind = PaymentTypeKind.Cash });
         Assert.Contains("Заказ не был фискализирован", Press(new DeliveryOrder { Products = order.Products, Compounds = order.Compounds, Payments = order.Payments, OrderServiceType = OrderServiceTypes.DeliveryPickUp }));
         order.Products[0].ResultSum = 66000;
+        Assert.Contains("полностью покрывать", Press(order));
+        order.Payments[0].Sum = 163000;
         Assert.StartsWith("notification", Press(order));
         var item = Servers.Receipts[0].SaleParams.Items[0];
         Assert.Equal("6600000 0", $"{item.Price} {item.Discount}");

@@ -50,7 +50,7 @@ namespace UniversalCommunicatorPlugin.App.Helpers
             }
 
             result.SaleParams.ReceivedCard = (order.Payments.Where(x => x.Type.Kind == PaymentTypeKind.Card).Sum(x => x.Sum) * 100).TryToUInt32Parse();
-            result.SaleParams.ReceivedCash = result.SaleParams.Items.Sum(q => q.Price) - (result.SaleParams.Items.Sum(q => q.Discount) + result.SaleParams.Items.Sum(q => q.Other)) - result.SaleParams.ReceivedCard;
+            result.SaleParams.ReceivedCash = (order.Payments.Where(x => x.Type.Kind == PaymentTypeKind.Cash).Sum(x => x.Sum) * 100).TryToUInt32Parse();
 
             foreach (var item in result.SaleParams.Items.Where(q => q.Discount < 0))
             {
