@@ -22,14 +22,14 @@ namespace UniversalCommunicatorPlugin.App.Handlers
         {
             PluginContext.Operations.AddButtonToPluginsMenu("Конфигурация Universal Communicator", this.ShowConfigurationView).DisposeWith(disposables);
 
-            PluginContext.Operations.AddButtonToPluginsMenu("Синхронизация данных Bellissimo EPOS (UC)", this.UpdateBellissimoDate).DisposeWith(disposables);
+            PluginContext.Operations.AddButtonToPluginsMenu("Синхронизация данных Bellissimo EPOS (UC)", this.UpdateBellissimoData).DisposeWith(disposables);
             _logger = logger;
             _cache = PluginContext.Container.Get<IAppCache>();
             _menu = PluginContext.Container.Get<IMenuItemsClient>();
             _organization = PluginContext.Container.Get<IOrganizationClient>();
         }
 
-        private void UpdateBellissimoDate((IViewManager, IReceiptPrinter) obj)
+        private void UpdateBellissimoData((IViewManager, IReceiptPrinter) obj)
         {
             try
             {
