@@ -33,7 +33,7 @@ namespace UniversalCommunicatorPlugin.App.Helpers
 
             if (isForce)
             {
-                var deniedPaymentsCount = order.Payments.Where(q => q.Type.Kind == PaymentTypeKind.Cash).ToList().Count;
+                var deniedPaymentsCount = order.Payments.Count(q => q.Type.Kind == PaymentTypeKind.Cash);
                 if (deniedPaymentsCount == order.Payments.Count)
                 {
                     if (!CheckAvailableTime(ref order, ref organization))
@@ -70,7 +70,7 @@ namespace UniversalCommunicatorPlugin.App.Helpers
         }
         private ProductDto GetProduct(Guid productId)
         {
-            return _menu.GetProduct(productId) ?? default;
+            return _menu.GetProduct(productId);
         }
         private SaleItem GetSaleItem(string name, decimal amount, string barcode, string ikpu, decimal fullPrice, decimal resultPrice, decimal? vatPercent)
         {
