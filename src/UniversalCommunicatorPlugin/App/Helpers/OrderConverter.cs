@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UniversalCommunicatorClientLibrary.Models;
-using UniversalCommunicatorPlugin.App.Helpers;
 
 namespace UniversalCommunicatorPlugin.App.Helpers
 {
